@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ActivatePowerupAchievement : GameAchievement {
+	public int numActive;
+
+	private void Start()
+	{
+
+	}
+
+	public override void Register()
+	{
+		PlayerController.onActivatePowerup += PlayerController_onActivatePowerup;
+	}
+
+	public override void Deregister()
+	{
+		PlayerController.onActivatePowerup -= PlayerController_onActivatePowerup;
+	}
+
+	void PlayerController_onActivatePowerup (System.Collections.Generic.List<PowerupEffect> powerups)
+	{
+		if(powerups.Count >= numActive)
+			Complete();
+	}
+}

@@ -1,0 +1,20 @@
+/*
+ * Both Start and Update are empty, so attaching this adds no behaviour.
+ */
+using UnityEngine;
+
+public class Encounter : MonoBehaviour
+{
+
+	// Use this for initialization
+	void Start ()
+    {
+        
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+internal class GameOverState : FSMState<GameController> 
+{
+	public override void RegisterTransitions() 
+	{
+		AddTransition<GameTitleState>("FINISHED");
+	}
+
+	public override void OnEnter() 
+	{
+		SingletonBehaviour<SpawnController>.Instance.StopSpawn();
+		UIController.Instance.score.Highlight();
+		UIController.Instance.gameOver.Show();
+		SingletonBehaviour<GameSocialService>.Instance.SubmitScore(GameContext.current.score);
+	}
+
+}

@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public abstract class ObjectiveConfig
+{
+    public abstract Objective ToObjective();
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class UIBackButton : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (Input.GetKey(KeyCode.Escape))
+        {
+            GetComponent<UIButton>().onClick.ForEach((EventDelegate a) => { a.Execute(); });
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class UILangauge : MonoBehaviour
+{
+	public UILangauge()
+	{
+	}
+
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+
+	public void Show()
+	{
+		this.gameObject.SetActive(true);
+	}
+
+	public void Hide()
+	{
+		this.gameObject.SetActive(false);
+	}
+
+	public void OnClick_Back()
+	{
+		Hide();
+	}
+}

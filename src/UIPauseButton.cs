@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class UIPauseButton : MonoBehaviour
+{
+    // Use this for initialization
+    void Start ()
+    {
+	
+	}
+	
+	public void OnClick_Pause()
+    {
+        SingletonBehaviour<UIController>.Instance.pause.Activate(true);
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class UISecretUnlockEffect : MonoBehaviour
+{
+    public UIFlash flash;
+    public Color completeColour;
+    public Color progressColour;
+    public float flashTime;
+
+    // Use this for initialization
+    void Start ()
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    [ContextMenu("Fire Complete")]
+    public void FireComplete()
+    {
+        flash.Show(completeColour, flashTime);
+        SingletonBehaviour<AudioController>.Instance.SecretComplete();
+    }
+
+    [ContextMenu("Fire Progress")]
+    public void FireProgress()
+    {
+        flash.Show(progressColour, flashTime);
+        SingletonBehaviour<AudioController>.Instance.SecretProgress();
+    }
+}
