@@ -1,0 +1,6 @@
+public enum BackgroundBrightness
+{
+	Normal,
+	Dark,
+	Light
+}

@@ -1,0 +1,5 @@
+public enum BeatType
+{
+	Whole,
+	Half
+}

@@ -1,0 +1,5 @@
+public enum CodeEntryType
+{
+	None,
+	Doomed
+}

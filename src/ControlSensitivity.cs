@@ -1,0 +1,8 @@
+public enum ControlSensitivity
+{
+	Lowest,
+	Low,
+	Normal,
+	High,
+	Highest
+}

@@ -1,0 +1,5 @@
+public enum EnemyDeathMethod
+{
+	Shot,
+	Collision
+}

@@ -1,0 +1,4 @@
+public interface IAttractable
+{
+	void Attract(bool attract);
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+using Prime31;
+
+public interface IBillingProvider
+{
+    event Action<bool, string, IAPProduct, string> onPurchaseComplete;
+    event Action<bool, List<IAPProduct>> onFetchComplete;
+    event Action<string> onRestorePurchase;
+
+    void Init();
+    void Fetch(List<string> ids, Action<bool, List<IAPProduct>> callback = null);
+    void Purchase(IAPProduct product, bool consumable, Action<bool, string, IAPProduct, string> callback = null);
+    void RestorePurchases();
+}

@@ -1,0 +1,4 @@
+public interface IObjectPool
+{
+	void Put(PoolBinding binding);
+}

@@ -1,0 +1,5 @@
+public enum PlayerDeathMethod
+{
+	Shot,
+	Collision
+}

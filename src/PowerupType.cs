@@ -1,0 +1,10 @@
+public enum PowerupType
+{
+	Coin,
+	DoubleCoin,
+	RapidFire,
+	BigShot,
+	SplitShot,
+	TimeSlow,
+	Shield
+}

@@ -1,0 +1,4 @@
+public static class VersionInfo
+{
+	public const string Version = "1.0";
+}
