@@ -85,7 +85,7 @@ public class Mission
 
 	public TimeSpan GetTimeRemaining()
 	{
-		return DateTime.Now - GetEndDate();
+		return GetEndDate() - DateTime.Now;
 	}
 
 	public DateTime GetEndDate()
@@ -180,6 +180,7 @@ public class Mission
 		}
 		else
 		{
+			isActive = false;
 			Debug.Log("Deactivating mission " + objective.GetType().Name);
 			objective.Deactivate();
 		}

@@ -80,6 +80,7 @@ public class MissionActivePowerupSetData : GenericMissionData<ObjectiveActivePow
 public class MissionDisableShieldData : GenericMissionData<ObjectiveDisableShieldConfig> { }
 public class MissionScoreData : GenericMissionData<ObjectiveScoreConfig> { }
 public class MissionCollectPowerupData : GenericMissionData<ObjectiveCollectPowerupConfig> { }
+public class MissionPlayTimeData : GenericMissionData<ObjectivePlayTimeConfig> { }
 
 public abstract class MissionData : ScriptableObject
 {

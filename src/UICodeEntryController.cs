@@ -14,7 +14,7 @@ public class UICodeEntryController : MonoBehaviour {
 	private void OnCodeEntry(string code) {
 		AnalyticsService.EnterCode(this.activeCodeEntryType, code);
 		if (this.activeCodeEntry != null) {
-			AnalyticsService.OpenConsole(this.activeCodeEntryType);
+			AnalyticsService.CloseConsole(this.activeCodeEntryType);
 			this.activeCodeEntry.gameObject.SetActive(false);
 			this.activeCodeEntry = null;
 			this.activeCodeEntryType = CodeEntryType.None;

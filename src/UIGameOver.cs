@@ -435,7 +435,7 @@ public class UIGameOver : MonoBehaviour
 			else if (SharingService.Instance.ShoudLeaveReview())
 			{
 				actionAttractable = writeReview.attract;
-				writeReview.SetAction(LanguageKeys.REVIEW_REQUEST);
+				writeReview.SetAction(LanguageKeys.REVIEW_REQUEST, LanguageKeys.REVIEW);
 				actionSlider.Add(writeReview);
 				hasSetprize = true;
 			}

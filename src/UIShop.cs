@@ -132,7 +132,7 @@ public class UIShop : MonoBehaviour {
 
     private void SelectActiveShip() {
         ShipData activeShip = ShipService.Instance.GetActiveShip();
-        shopList.Select(activeShip, center: true);
+        shopList.Select(activeShip, snap: true);
         Refresh(activeShip);
     }
 

@@ -77,6 +77,7 @@ public class UITitle : MonoBehaviour {
         optionsButton.gameObject.SetActive(false);
         missionsButton.gameObject.SetActive(false);
         leaderboardButton.gameObject.SetActive(false);
+        achievementsButton.gameObject.SetActive(false);
         themeWidgetContainer.SetActive(false);
     }
 

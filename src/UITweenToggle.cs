@@ -181,7 +181,7 @@ public class UITweenToggle : MonoBehaviour
     /// <seealso cref="Show(bool)"/>, <seealso cref="disableOnHide"/>
     /// </summary>
 
-    public void Hide(bool immediate = false)
+    public void Hide(bool instantly = false)
     {
         // Hiding an already hidden panel skips the tweens but still raises the hide-complete
         // notifications, without deactivating the object.
@@ -189,7 +189,7 @@ public class UITweenToggle : MonoBehaviour
         {
             show = false;
 
-            ToggleAll(immediate);
+            ToggleAll(instantly);
         }
         else
             CallOnHideComplete();
@@ -200,7 +200,7 @@ public class UITweenToggle : MonoBehaviour
     /// 
     /// <seealso cref="Hide(bool)"/>
     /// </summary>
-    public void Show(bool immediate = false)
+    public void Show(bool instantly = false)
     {
         if (!show)
         {
@@ -209,7 +209,7 @@ public class UITweenToggle : MonoBehaviour
             // hide could not run its tweeners.
             gameObject.SetActive(show);
 
-            ToggleAll(immediate);
+            ToggleAll(instantly);
         }
         else
             CallOnShowComplete();

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+// an effect that returns to its pool once it has played
+public class PooledParticleSystem : MonoBehaviour
+{
+	public float duration = 1f;
+
+	private float timeLeft;
+
+	void OnPoolGet()
+	{
+		timeLeft = duration;
+	}
+
+	void Update()
+	{
+		timeLeft -= Time.deltaTime;
+		if(timeLeft <= 0f)
+		{
+			GetComponent<PoolBinding>().Return();
+		}
+	}
+}

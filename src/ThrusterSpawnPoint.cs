@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// marks where a thruster is attached to a ship model
+public class ThrusterSpawnPoint : MonoBehaviour
+{
+}
