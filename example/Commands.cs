@@ -1,4 +1,4 @@
-// The host's typed commands (one a line); each runs one frame after it, except wait.
+// The host's typed commands (one a line); each runs one frame after it (move two), except wait.
 using System;
 using System.Globalization;
 using System.IO;
@@ -31,7 +31,11 @@ public class Commands
 				Host.Touch(Number(args[0]), Number(args[1]));
 				break;
 			case "move":
-				Host.Move(Number(args[0]), Number(args[1]));
+				// a finger slides: half way in one frame, the rest in the next
+				var to = new Vector2(Number(args[0]), Number(args[1]));
+				Host.Move((Input.mousePosition.x + to.x) / 2f, (Input.mousePosition.y + to.y) / 2f);
+				Host.Step();
+				Host.Move(to.x, to.y);
 				break;
 			case "release":
 				Host.Release();

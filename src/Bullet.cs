@@ -20,8 +20,6 @@ public abstract class Bullet : MonoBehaviour
 
 	public void InstantiateModel(GameObject prefab)
 	{
-		modelSpawn = new GameObject("modelSpawn").transform;
-		modelSpawn.SetParent(transform, false);
 		GameObject model = (GameObject)Instantiate(prefab);
 		model.transform.SetParent(modelSpawn, false);
 		model.SetActive(true);

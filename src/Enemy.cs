@@ -53,8 +53,6 @@ public class Enemy : MonoBehaviour
 
 	public void InstantiateModel(GameObject model, GameObject powerupMarker, GameObject coinMarker, GameObject shield, int maxShields)
 	{
-		modelSpawn = AddSpawn("modelSpawn");
-		shieldSpawn = AddSpawn("shieldSpawn");
 		Attach(model, modelSpawn);
 		this.powerupMarker = Attach(powerupMarker, modelSpawn);
 		this.coinMarker = Attach(coinMarker, modelSpawn);
@@ -63,13 +61,6 @@ public class Enemy : MonoBehaviour
 			this.shield = Attach(shield, shieldSpawn);
 		}
 		this.maxShields = maxShields;
-	}
-
-	Transform AddSpawn(string spawnName)
-	{
-		Transform spawn = new GameObject(spawnName).transform;
-		spawn.SetParent(transform, false);
-		return spawn;
 	}
 
 	GameObject Attach(GameObject prefab, Transform parent)

@@ -87,6 +87,7 @@ public class GooglePlaySocialProvider : IGameSocialProvider
 
 	public void SubmitProgress (string achievementId, double value)
 	{
+		PlayGameServices.setAchievementSteps(achievementId, (int)value);
 	}
 
 	public void Resume()

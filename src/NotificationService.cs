@@ -131,8 +131,8 @@ public class NotificationService : SingletonBehaviour<NotificationService>
 		}
 	}
 
-	void OnApplicationFocus (bool didLoseFocus)
+	void OnApplicationFocus (bool hasFocus)
 	{
-		OnApplicationPause(didLoseFocus);
+		OnApplicationPause(!hasFocus);
 	}
 }

@@ -21,20 +21,11 @@ public class Powerup : MonoBehaviour
 
 	public void InstantiateModels(GameObject container, GameObject icon, bool hideContainer)
 	{
-		containerSpawn = AddSpawn("containerSpawn");
-		iconSpawn = AddSpawn("iconSpawn");
 		if(!hideContainer)
 		{
 			Attach(container, containerSpawn);
 		}
 		Attach(icon, iconSpawn);
-	}
-
-	Transform AddSpawn(string spawnName)
-	{
-		Transform spawn = new GameObject(spawnName).transform;
-		spawn.SetParent(transform, false);
-		return spawn;
 	}
 
 	void Attach(GameObject prefab, Transform parent)

@@ -117,6 +117,12 @@ public class UIScrollView : MonoBehaviour
 	{
 		MoveRelative(new Vector3(delta.x, 0f, 0f));
 	}
+
+	void OnDragEnd()
+	{
+		var center = GetComponentInChildren<UICenterOnChild>();
+		if (center != null) center.Recenter();
+	}
 }
 
 // Centres a child by moving the scroll view above it so the child sits at the origin of the
@@ -129,6 +135,17 @@ public class UICenterOnChild : MonoBehaviour
 		var parent = view.transform.parent;
 		Vector3 p = parent != null ? parent.InverseTransformPoint(target.position) : target.position;
 		view.MoveRelative(new Vector3(-p.x, -p.y, 0f));
+	}
+
+	// when a drag ends: the child nearest the centre
+	public void Recenter()
+	{
+		var parent = GetComponentInParent<UIScrollView>().transform.parent;
+		float Off(Transform t) => Mathf.Abs(parent.InverseTransformPoint(t.position).x);
+		Transform nearest = null;
+		foreach (Transform child in transform)
+			if (child.gameObject.activeSelf && (nearest == null || Off(child) < Off(nearest))) nearest = child;
+		if (nearest != null) CenterOn(nearest);
 	}
 }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Prime31 Google Play Games plug-in (no Play services here): one local player who
-// always signs in; the best score of each leaderboard is kept and shown when asked.
+// always signs in; the best score of each leaderboard and the steps of each achievement are kept
+// and shown when asked.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -35,6 +36,11 @@ namespace Prime31
 		internal static void ScoreFailed(string leaderboardId, string error)
 		{
 			submitScoreFailedEvent?.Invoke(leaderboardId, error);
+		}
+
+		internal static void StepsSet(string achievementId, bool unlocked)
+		{
+			incrementAchievementSucceededEvent?.Invoke(achievementId, unlocked);
 		}
 	}
 
@@ -81,15 +87,30 @@ namespace Prime31
 				Debug.Log("PlayGameServices: " + pair.Key + " best " + pair.Value + " by " + PlayerId);
 		}
 
-		// The game reports no achievement progress through this plug-in, so none has any.
+		// an achievement has 100 steps; steps never go down, and at 100 it is unlocked
+		public static readonly Dictionary<string, int> achievementSteps = new Dictionary<string, int>();
+
+		public static void setAchievementSteps(string achievementId, int steps)
+		{
+			int old;
+			achievementSteps.TryGetValue(achievementId, out old);
+			achievementSteps[achievementId] = steps = Math.Min(100, Math.Max(old, steps));
+			GPGManager.StepsSet(achievementId, steps == 100);
+		}
+
 		public static List<GPGAchievementMetadata> getAllAchievementMetadata()
 		{
-			return new List<GPGAchievementMetadata>();
+			var list = new List<GPGAchievementMetadata>();
+			foreach (var pair in achievementSteps)
+				list.Add(new GPGAchievementMetadata { achievementId = pair.Key, completedSteps = pair.Value, numberOfSteps = 100 });
+			return list;
 		}
 
 		public static void showAchievements()
 		{
-			Debug.Log("PlayGameServices: achievements (none reported)");
+			Debug.Log("PlayGameServices: achievements");
+			foreach (var pair in achievementSteps)
+				Debug.Log("PlayGameServices: " + pair.Key + " " + pair.Value + "/100" + (pair.Value == 100 ? " unlocked" : ""));
 		}
 	}
 }

@@ -23,6 +23,7 @@ namespace UnityEngine
 			Directory.CreateDirectory(dataPath);
 			Application.persistentDataPath = dataPath;
 			foreach (var r in Engine.roots.ToArray()) Engine.DestroyNow(r);
+			DropDeadHandlers();
 			Engine.roots.Clear();
 			Engine.coroutines.Clear();
 			Engine.pendingDestroys.Clear();
@@ -39,6 +40,18 @@ namespace UnityEngine
 			PlayerPrefs.Load(dataPath);
 		}
 
+		// a new process starts with no handlers: static events of the game drop those of destroyed objects
+		static void DropDeadHandlers()
+		{
+			var engine = typeof(Object).Assembly;
+			foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+				if (asm == engine || asm.GetReferencedAssemblies().Any(a => a.Name == engine.GetName().Name))
+					foreach (var t in asm.GetTypes())
+						foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+							if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && !t.ContainsGenericParameters && f.GetValue(null) is Delegate d)
+								f.SetValue(null, d.GetInvocationList().Where(h => !(h.Target is Object o && o.destroyed)).Aggregate((Delegate)null, Delegate.Combine));
+		}
+
 		public static void RegisterScene(int buildIndex, Action build) => Engine.scenes[buildIndex] = build;
 		public static void LoadScene(int buildIndex) => SceneManager.LoadScene(buildIndex);
 
@@ -48,8 +61,13 @@ namespace UnityEngine
 			Time.Advance();
 			Input.BeginFrame();
 			var list = Engine.Behaviours();
-			foreach (var mb in list)
-				if (mb.enableSent && !mb.started && !mb.destroyed) { mb.started = true; Engine.Call(mb, "Start"); }
+			// as in Unity, what a Start makes or enables gets its own Start before any Update
+			while (list.Any(mb => mb.enableSent && !mb.started && !mb.destroyed))
+			{
+				foreach (var mb in list)
+					if (mb.enableSent && !mb.started && !mb.destroyed) { mb.started = true; Engine.Call(mb, "Start"); }
+				list = Engine.Behaviours();
+			}
 			try { onTouchEvent?.Invoke(); } catch (Exception e) { Engine.LogException(e); }
 			Engine.CallAll(list, "Update");
 			Engine.RunCoroutines();

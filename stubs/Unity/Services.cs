@@ -62,7 +62,8 @@ namespace UnityEngine
 	public static partial class Application
 	{
 		public static string persistentDataPath { get; internal set; } = Path.GetTempPath();
-		public static string dataPath => AppContext.BaseDirectory;
+		// the program's folder, as a player's data folder, without a closing separator
+		public static string dataPath => Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory);
 		public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		public static bool isPlaying => true;
