@@ -107,7 +107,7 @@ public class Enemy : MonoBehaviour
 		}
 	}
 
-	public bool isInPlay { get { return enemiesInPlay.Contains(this); } }
+	bool isInPlay { get { return enemiesInPlay.Contains(this); } }
 
 	public void SetActiveInPlay()
 	{

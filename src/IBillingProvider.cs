@@ -9,7 +9,7 @@ public interface IBillingProvider
     event Action<string> onRestorePurchase;
 
     void Init();
-    void Fetch(List<string> ids, Action<bool, List<IAPProduct>> callback = null);
-    void Purchase(IAPProduct product, bool consumable, Action<bool, string, IAPProduct, string> callback = null);
+    void Fetch(List<string> ids, Action<bool, List<IAPProduct>> callback);
+    void Purchase(IAPProduct product, bool consumable, Action<bool, string, IAPProduct, string> callback);
     void RestorePurchases();
 }

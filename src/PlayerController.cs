@@ -25,7 +25,6 @@ public class PlayerController : SingletonBehaviour<PlayerController>
 
 	public bool hasShield { get; private set; }
 
-	// share of the powerup time left
 	public float powerupNormal { get { return powerupTime / GameController.settings.powerups.powerupDuration; } }
 
 	protected override void SingletonAwake()

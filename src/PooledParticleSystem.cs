@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// an effect that returns to its pool once it has played
 public class PooledParticleSystem : MonoBehaviour
 {
 	public float duration = 1f;

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// the player's explosion: its pieces fly apart, then it is gone
 public class ShipDebris : MonoBehaviour
 {
 	public float speed = 20f;

@@ -19,7 +19,6 @@ public class SpawnController : SingletonBehaviour<SpawnController>
 	private int beatsToNextWave;
 	private int waveCount;
 
-	// the world rectangle the game camera sees
 	public static Rect bounds
 	{
 		get

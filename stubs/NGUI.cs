@@ -10,7 +10,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
-	public float alpha { get { return color.a; } set { color.a = value; } }
 }
 
 public class UILabel : UIWidget
@@ -35,8 +34,8 @@ public class EventDelegate
 {
 	public delegate void Callback();
 
-	public MonoBehaviour target;
-	public string methodName;
+	MonoBehaviour target;
+	string methodName;
 	Callback callback;
 
 	public EventDelegate() { }
@@ -141,7 +140,7 @@ public class UICenterOnChild : MonoBehaviour
 	public void Recenter()
 	{
 		var parent = GetComponentInParent<UIScrollView>().transform.parent;
-		float Off(Transform t) => Mathf.Abs(parent.InverseTransformPoint(t.position).x);
+		float Off(Transform t) => System.Math.Abs(parent.InverseTransformPoint(t.position).x);
 		Transform nearest = null;
 		foreach (Transform child in transform)
 			if (child.gameObject.activeSelf && (nearest == null || Off(child) < Off(nearest))) nearest = child;
@@ -226,23 +225,15 @@ public static class NGUITools
 }
 
 // Touch dispatch, run by the engine before Update each frame, and the host's Click.
-public static class UICamera
+static class UICamera
 {
 	const float dragThreshold = 8f;
 	static bool down, dragging;
 	static GameObject pressed;
 	static Vector2 start, last;
 
-#pragma warning disable CA2255
-	[System.Runtime.CompilerServices.ModuleInitializer]
-	internal static void Init()
-	{
-		Host.onTouchEvent += Dispatch;
-		Host.clickHandler = Click;
-	}
-
 	// OnClick to the object; its UIButton, if enabled, runs onClick. A disabled button takes no touch.
-	public static void Click(GameObject go)
+	internal static void Click(GameObject go)
 	{
 		if (Live(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
@@ -280,7 +271,7 @@ public static class UICamera
 		if (Live(pressed)) pressed.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 	}
 
-	static void Dispatch()
+	internal static void Dispatch()
 	{
 		// The first finger, which the player also reports as the mouse.
 		if (Input.GetMouseButton(0))

@@ -1,20 +1,18 @@
 // Stands in for NGUI's tweeners: UITweener, a timed 0..1 tween run by Update in unscaled time
-// (UI keeps moving while the game is paused), enabled while it plays, and the kinds a scene puts on
-// UI objects: TweenAlpha, TweenPosition, TweenScale.
+// (UI keeps moving while the game is paused), enabled while it plays, and TweenPosition, the kind
+// a scene puts on UI objects.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
-	public float delay;
 	public float tweenFactor;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	public GameObject eventReceiver { get; set; }
 	public string callWhenFinished;
 
 	bool forward = true;
-	float wait;
 
 	protected abstract void Sample(float factor);
 
@@ -25,7 +23,6 @@ public abstract class UITweener : MonoBehaviour
 	public void Play(bool forward)
 	{
 		this.forward = forward;
-		wait = delay;
 		enabled = true;
 	}
 
@@ -45,9 +42,7 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		float dt = Time.unscaledDeltaTime;
-		if (wait > 0f) { wait -= dt; return; }
-		float step = duration > 0f ? dt / duration : 1f;
+		float step = Time.unscaledDeltaTime / duration;
 		tweenFactor = Mathf.Clamp01(tweenFactor + (forward ? step : -step));
 		Sample(tweenFactor);
 		if (!atEnd) return;
@@ -59,17 +54,6 @@ public abstract class UITweener : MonoBehaviour
 	}
 }
 
-public class TweenAlpha : UITweener
-{
-	public float from = 1f, to = 1f;
-
-	protected override void Sample(float factor)
-	{
-		var w = GetComponent<UIWidget>();
-		if (w != null) w.alpha = Mathf.Lerp(from, to, factor);
-	}
-}
-
 public class TweenPosition : UITweener
 {
 	public Vector3 from, to;
@@ -77,15 +61,5 @@ public class TweenPosition : UITweener
 	protected override void Sample(float factor)
 	{
 		transform.localPosition = Vector3.Lerp(from, to, factor);
-	}
-}
-
-public class TweenScale : UITweener
-{
-	public Vector3 from = Vector3.one, to = Vector3.one;
-
-	protected override void Sample(float factor)
-	{
-		transform.localScale = Vector3.Lerp(from, to, factor);
 	}
 }

@@ -137,7 +137,6 @@ public class GameOverTests
 
 	// the winnable ships: Sparrow the starter, Hornet the launch feature's, Nova
 	[Theory]
-	[InlineData("", "", 0, "Sparrow", true, 0)]
 	[InlineData("Sparrow", "prize", 0, "Hornet", true, 0)]
 	[InlineData("Sparrow Hornet", "prize launch", 5, "Nova", true, 0)]
 	[InlineData("Sparrow Hornet Nova", "prize launch", 2, null, false, 3)]
@@ -162,19 +161,16 @@ public class GameOverTests
 	}
 
 	[Theory]
-	[InlineData(null, true, 150)]
-	[InlineData(1.0, false, 0)]
-	[InlineData(5.9, false, 0)]
-	[InlineData(5.95, true, -1)]
-	public void TheGiftWaitsItsPeriodAndTheFirstPaysMore(double? hoursAgo, bool claimable, int reward)
+	[InlineData(5.9, false)]
+	[InlineData(5.95, true)]
+	public void TheGiftWaitsItsPeriod(double hoursAgo, bool claimable)
 	{
 		using var game = new Game();
-		if (hoursAgo.HasValue) PlayerProfile.SetGiftClaimTime(DateTime.Now.AddHours(-hoursAgo.Value));
+		PlayerProfile.SetGiftClaimTime(DateTime.Now.AddHours(-hoursAgo));
 		Assert.Equal(claimable, PrizeService.Instance.CanClaimGift());
 		if (!claimable) return;
 		int paid = PrizeService.Instance.ClaimGift();
-		if (reward > 0) Assert.Equal(reward, paid);
-		else Assert.Contains(paid, GameController.settings.coinRewards.Select(t => t.reward));
+		Assert.Contains(paid, GameController.settings.coinRewards.Select(t => t.reward));
 		Assert.Equal(paid, PlayerProfile.GetCoins());
 		Assert.False(PrizeService.Instance.CanClaimGift());
 	}

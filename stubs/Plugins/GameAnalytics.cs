@@ -1,4 +1,4 @@
-// Stand-in for the GameAnalytics SDK (no analytics server here): each event is kept in a list and
+// Stands in for the GameAnalytics SDK (no analytics server here): each event is kept in a list and
 // logged. GA_ContinuationManager, a piece of the same SDK, lives in src/GameAnalyticsSDK.
 using System.Collections.Generic;
 using UnityEngine;

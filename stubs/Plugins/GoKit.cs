@@ -1,4 +1,4 @@
-// Stand-in for the GoKit tween library: a small tween runner driven by the player loop. The game
+// Stands in for the GoKit tween library: a small tween runner driven by the player loop. The game
 // only shakes the camera, so a tween here is a shake that puts the transform back when done.
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,15 +12,13 @@ public enum GoUpdateType { Update, TimeScaleIndependentUpdate }
 public class GoTweenConfig
 {
 	public Vector3 shakeMagnitude;
-	public GoShakeType shakeType;
-	public int frameMod = 1;
+	public int frameMod;
 	public GoUpdateType updateType;
 
-	public GoTweenConfig shake(Vector3 magnitude, GoShakeType shakeType, int frameMod = 1)
+	public GoTweenConfig shake(Vector3 magnitude, GoShakeType shakeType, int frameMod)
 	{
 		shakeMagnitude = magnitude;
-		this.shakeType = shakeType;
-		this.frameMod = Mathf.Max(1, frameMod);
+		this.frameMod = frameMod;
 		return this;
 	}
 
@@ -52,7 +50,7 @@ public class GoTween
 	internal void update(float deltaTime)
 	{
 		elapsed += deltaTime;
-		if (elapsed >= duration || target == null)
+		if (elapsed >= duration)
 		{
 			complete();
 			return;
@@ -66,7 +64,7 @@ public class GoTween
 	{
 		if (state == GoTweenState.Complete) return;
 		state = GoTweenState.Complete;
-		if (target != null) target.localPosition = origin;
+		target.localPosition = origin;
 	}
 }
 

@@ -1,41 +1,34 @@
-// Stand-in for the native dialog plug-in (no OS dialogs here): the dialog is printed and stays
+// Stands in for the native dialog plug-in (no OS dialogs here): the dialog is printed and stays
 // open until Answer (the host's answer command) presses one of its buttons.
 using System;
 using UnityEngine;
 
 public class NativeDialogs : MonoBehaviour
 {
-	public class Dialog
-	{
-		public string title;
-		public string body;
-		public string[] buttons;
-		public Action<string> callback;
-	}
-
-	public static Dialog open;
+	static string[] openButtons;
+	static Action<string> openCallback;
 
 	public void ShowMessageBox(string title, string body, string[] buttons, bool cancelable, Action<string> callback)
 	{
-		open = new Dialog { title = title, body = body, buttons = buttons, callback = callback };
+		openButtons = buttons;
+		openCallback = callback;
 		Debug.Log("Dialog: " + title + " | " + body + " | [" + string.Join("] [", buttons) + "]");
 	}
 
-	public static bool Answer(string buttonText)
+	public static void Answer(string buttonText)
 	{
-		if (open == null || Array.IndexOf(open.buttons, buttonText) < 0)
+		if (openCallback == null || Array.IndexOf(openButtons, buttonText) < 0)
 		{
 			Debug.LogWarning("Dialog: no open dialog with the button " + buttonText);
-			return false;
+			return;
 		}
-		var dialog = open;
-		open = null;
-		dialog.callback(buttonText);
-		return true;
+		var callback = openCallback;
+		openCallback = null;
+		callback(buttonText);
 	}
 
 	void OnDestroy()
 	{
-		open = null;
+		openCallback = null;
 	}
 }

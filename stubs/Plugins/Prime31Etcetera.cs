@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 Etcetera plug-in's Android local notifications (no Android here):
+// Stands in for the Prime31 Etcetera plug-in's Android local notifications (no Android here):
 // scheduled notifications are kept in a list and logged.
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,8 +9,6 @@ namespace Prime31
 	{
 		public long secondsFromNow;
 		public string title;
-		public string subtitle;
-		public string tickerText;
 		public string largeIcon;
 		public string smallIcon;
 		public int requestCode;
@@ -19,8 +17,6 @@ namespace Prime31
 		{
 			this.secondsFromNow = secondsFromNow;
 			this.title = title;
-			this.subtitle = subtitle;
-			this.tickerText = tickerText;
 		}
 	}
 

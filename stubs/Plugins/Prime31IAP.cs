@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 in-app billing plug-in (no store here): products are made up for the
+// Stands in for the Prime31 in-app billing plug-in (no store here): products are made up for the
 // requested ids, every purchase answers unpaid and restore finds nothing. Only tests set testPaid.
 using System;
 using System.Collections.Generic;
@@ -9,18 +9,14 @@ namespace Prime31
 	public class IAPProduct
 	{
 		public string productId;
-		public string title;
 		public string price;
-		public string description;
 		public string currencyCode;
 		public string currencySymbol;
 
 		public IAPProduct(string productId, string title, string price, string description, string currencyCode, string currencySymbol)
 		{
 			this.productId = productId;
-			this.title = title;
 			this.price = price;
-			this.description = description;
 			this.currencyCode = currencyCode;
 			this.currencySymbol = currencySymbol;
 		}

@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 Google Play Games plug-in (no Play services here): one local player who
+// Stands in for the Prime31 Google Play Games plug-in (no Play services here): one local player who
 // always signs in; the best score of each leaderboard and the steps of each achievement are kept
 // and shown when asked.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the Pushwoosh push-notification plug-in (no push server here): registering hands
+// Stands in for the Pushwoosh push-notification plug-in (no push server here): registering hands
 // back a made-up device token.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the StuckPixel Android share plug-in (no share sheet here): logs what would be shared.
+// Stands in for the StuckPixel Android share plug-in (no share sheet here): logs what would be shared.
 using UnityEngine;
 
 namespace StuckPixel

@@ -1,4 +1,4 @@
-// Stand-in for the Supersonic rewarded-video ad plug-in (no ad network here): after init a video is
+// Stands in for the Supersonic rewarded-video ad plug-in (no ad network here): after init a video is
 // available; showing one raises opened, started, rewarded, ended and closed over the next frames.
 using System;
 using System.Collections;

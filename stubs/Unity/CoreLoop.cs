@@ -13,15 +13,10 @@ namespace UnityEngine
 {
 	public static class Host
 	{
-		public static string dataPath;
-		public static event Action onTouchEvent;
-		internal static Action<GameObject> clickHandler;
-
 		public static void Reset(string persistentDataPath)
 		{
-			dataPath = persistentDataPath;
-			Directory.CreateDirectory(dataPath);
-			Application.persistentDataPath = dataPath;
+			Directory.CreateDirectory(persistentDataPath);
+			Application.persistentDataPath = persistentDataPath;
 			foreach (var r in Engine.roots.ToArray()) Engine.DestroyNow(r);
 			DropDeadHandlers();
 			Engine.roots.Clear();
@@ -37,7 +32,7 @@ namespace UnityEngine
 			TouchScreenKeyboard.current = null;
 			RenderTexture.active = null;
 			Screen.SetSize(640, 1136);
-			PlayerPrefs.Load(dataPath);
+			PlayerPrefs.Load(persistentDataPath);
 		}
 
 		// a new process starts with no handlers: static events of the game drop those of destroyed objects
@@ -68,7 +63,7 @@ namespace UnityEngine
 					if (mb.enableSent && !mb.started && !mb.destroyed) { mb.started = true; Engine.Call(mb, "Start"); }
 				list = Engine.Behaviours();
 			}
-			try { onTouchEvent?.Invoke(); } catch (Exception e) { Engine.LogException(e); }
+			try { UICamera.Dispatch(); } catch (Exception e) { Engine.LogException(e); }
 			Engine.CallAll(list, "Update");
 			Engine.RunCoroutines();
 			if (Time.deltaTime > 0)
@@ -90,11 +85,7 @@ namespace UnityEngine
 		public static void Move(float x, float y) => Input.fingerPos = new Vector2(x, y);
 		public static void Release() => Input.fingerDown = false;
 
-		public static void Click(GameObject go)
-		{
-			if (clickHandler != null) clickHandler(go);
-			else go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-		}
+		public static void Click(GameObject go) => UICamera.Click(go);
 
 		public static void Key(KeyCode key) => Input.pendingKeys.Add(key);
 
@@ -113,7 +104,6 @@ namespace UnityEngine
 			if (paused) Engine.CallAll(list, "OnApplicationPause", true, true);
 		}
 
-		public static void SetScreen(int width, int height) => Screen.SetSize(width, height);
 		public static void Save() => PlayerPrefs.Save();
 	}
 
@@ -152,7 +142,7 @@ namespace UnityEngine
 			if (m == null) return false;
 			try
 			{
-				if (m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { arg } : null) is IEnumerator e) mb.StartCoroutine(e);
+				m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { arg } : null);
 			}
 			catch (Exception e) { LogException(e); }
 			return true;
@@ -270,7 +260,6 @@ namespace UnityEngine
 				bool ready = c.wait switch
 				{
 					WaitForSeconds _ => Time.time >= c.resumeAt,
-					Coroutine other => other.done,
 					AsyncOperation op => op.isDone,
 					_ => true
 				};
@@ -318,10 +307,8 @@ namespace UnityEngine
 			return rt;
 		}
 
-		internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position = null, Quaternion? rotation = null)
+		internal static Object Clone(Object original, Transform parent, Vector3? position = null, Quaternion? rotation = null)
 		{
-			if (!(original is GameObject) && !(original is Component))
-				return (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
 			var src = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object>();
 			var root = CloneTree(src, map);
@@ -329,12 +316,9 @@ namespace UnityEngine
 				if (pair.Key is Component from) Blank.CopyFields(from, (Component)pair.Value, map);
 			foreach (var g in map.Values.OfType<GameObject>()) g.isAsset = false;
 			root.name = src.name + "(Clone)";
-			if (worldStays)
-			{
-				root.transform.localPosition = position ?? src.transform.position;
-				root.transform.localRotation = rotation ?? src.transform.rotation;
-			}
-			root.transform.SetParent(parent, worldStays, false);
+			root.transform.localPosition = position ?? src.transform.position;
+			root.transform.localRotation = rotation ?? src.transform.rotation;
+			root.transform.SetParent(parent, true, false);
 			return (Object)map[original];
 		}
 
@@ -358,9 +342,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -370,13 +352,13 @@ namespace UnityEngine
 		internal bool done;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
 	}
@@ -390,7 +372,6 @@ namespace UnityEngine
 			if (File.Exists(path)) bytes = File.ReadAllBytes(path);
 			else { bytes = new byte[0]; Debug.Log("WWW cannot open " + url); }
 		}
-		public bool isDone => true;
 		public int bytesDownloaded => bytes.Length;
 		public Texture2D texture => bytes.Length >= 24
 			? new Texture2D(bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19], bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23])
@@ -404,8 +385,8 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float timeScale { get; set; } = 1;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float timeScale { get; set; }
+		public static float fixedDeltaTime { get; set; }
 
 		internal static void Reset()
 		{
@@ -425,7 +406,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
@@ -473,7 +454,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchScreenKeyboardType { Default, ASCIICapable }
+	public enum TouchScreenKeyboardType { ASCIICapable }
 
 	public class TouchScreenKeyboard
 	{
@@ -482,8 +463,7 @@ namespace UnityEngine
 		public string text;
 		public bool active;
 
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type = TouchScreenKeyboardType.Default,
-			bool autocorrection = true, bool multiline = false, bool secure = false)
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type, bool autocorrection, bool multiline, bool secure)
 		{
 			Debug.Log("Keyboard opened");
 			return current = new TouchScreenKeyboard { text = text, active = true };

@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -30,10 +29,8 @@ namespace UnityEngine
 			return an || bn ? an && bn : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
 		public override bool Equals(object o) => ReferenceEquals(this, o);
 		public override int GetHashCode() => base.GetHashCode();
-		public override string ToString() => $"{name} ({GetType().Name})";
 
 		public static void Destroy(Object obj, float t = 0) { if (!(obj is null)) Engine.pendingDestroys.Add((obj, Time.time + t)); }
 		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
@@ -42,11 +39,9 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object =>
 			Engine.roots.ToArray().SelectMany(r => r.GetComponentsInChildren<T>()).Where(c => !(c is Behaviour b) || b.enabled).ToArray();
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, true);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object =>
-			(T)Engine.Clone(original, parent, worldPositionStays);
+		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object =>
-			(T)Engine.Clone(original, parent, true, position, rotation);
+			(T)Engine.Clone(original, parent, position, rotation);
 	}
 
 	public class GameObject : Object
@@ -125,9 +120,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
 			Engine.Send(new[] { this }, methodName, value, options);
-		public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-			Engine.Send(Tree(false), methodName, value, options);
+		public void BroadcastMessage(string methodName, SendMessageOptions options) => Engine.Send(Tree(false), methodName, null, options);
 
 		public static GameObject Find(string name)
 		{
@@ -194,7 +187,6 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
@@ -272,7 +264,7 @@ namespace UnityEngine
 			set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
 		}
 
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles { set => localRotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 	}
 

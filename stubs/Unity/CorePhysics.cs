@@ -43,13 +43,14 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity)
+		public static bool Raycast(Ray ray, out RaycastHit hit)
 		{
 			hit = default;
+			float nearest = float.PositiveInfinity;
 			foreach (var c in Engine.roots.ToArray().SelectMany(r => r.GetComponentsInChildren<Collider>()))
-				if (Hit(ray, c.bounds, out float d) && d <= maxDistance)
+				if (Hit(ray, c.bounds, out float d) && d <= nearest)
 				{
-					maxDistance = d;
+					nearest = d;
 					hit = new RaycastHit { collider = c, distance = d };
 				}
 			return hit.collider != null;
@@ -80,7 +81,6 @@ namespace UnityEngine
 
 	public abstract class Collider2D : Behaviour
 	{
-		public Vector2 offset;
 		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 		internal abstract Vector2 half { get; }
 		internal abstract float radius2D { get; }
@@ -107,7 +107,7 @@ namespace UnityEngine
 		internal static void Contacts()
 		{
 			var cols = Engine.roots.ToArray().SelectMany(r => r.GetComponentsInChildren<Collider2D>()).Where(c => c.enabled).OrderBy(c => c.id)
-				.Select(c => (c, at: (Vector2)c.transform.TransformPoint(c.offset), c.half, r: c.radius2D)).ToList();
+				.Select(c => (c, at: (Vector2)c.transform.position, c.half, r: c.radius2D)).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
@@ -138,11 +138,11 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor, Depth, Nothing }
+	public enum CameraClearFlags { Skybox, Depth }
 
 	public class Camera : Behaviour
 	{
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+		public CameraClearFlags clearFlags;
 		public bool orthographic = true;
 		public float orthographicSize = 5, nearClipPlane = 0.3f, farClipPlane = 1000;
 		public RenderTexture targetTexture;

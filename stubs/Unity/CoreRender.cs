@@ -45,7 +45,6 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite;
 		public Color color = Color.white;
 	}
 
@@ -59,7 +58,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1;
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1)
+		public void PlayOneShot(AudioClip clip)
 		{
 			if (volume > 0) Debug.Log("Sound " + clip.name);
 		}

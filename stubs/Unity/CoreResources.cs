@@ -16,8 +16,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		internal static readonly Dictionary<string, object> cache = new Dictionary<string, object>();
-		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
-		static readonly JsonDocumentOptions options = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
 
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
@@ -27,7 +25,7 @@ namespace UnityEngine
 			var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
 			if (!File.Exists(file)) return null;
 			if (type == typeof(TextAsset)) return (Object)(cache[path] = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) });
-			using var doc = JsonDocument.Parse(File.ReadAllText(file), options);
+			using var doc = JsonDocument.Parse(File.ReadAllText(file));
 			var asset = ScriptableObject.CreateInstance(TypeOf(doc.RootElement, type));
 			asset.name = Path.GetFileName(path);
 			cache[path] = asset;
@@ -35,16 +33,9 @@ namespace UnityEngine
 			return asset;
 		}
 
-		static Type TypeOf(JsonElement e, Type declared)
-		{
-			if (e.ValueKind != JsonValueKind.Object || !e.TryGetProperty("$type", out var n)) return declared;
-			var name = n.GetString();
-			if (!types.TryGetValue(name, out var t))
-				types[name] = t = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
-					.SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException x) { return x.Types.Where(y => y != null); } })
-					.First(y => y.Name == name || y.FullName == name);
-			return t;
-		}
+		// the concrete type of an abstract one lives beside it
+		static Type TypeOf(JsonElement e, Type declared) =>
+			e.ValueKind == JsonValueKind.Object && e.TryGetProperty("$type", out var n) ? declared.Assembly.GetType(n.GetString(), true) : declared;
 
 		static object Fill(object target, JsonElement e)
 		{
@@ -53,7 +44,6 @@ namespace UnityEngine
 			{
 				if (p.Name == "$type") continue;
 				if (Blank.FindField(type, p.Name) is FieldInfo f) f.SetValue(target, Read(p.Value, f.FieldType));
-				else if (type.GetProperty(p.Name) is PropertyInfo pi && pi.CanWrite) pi.SetValue(target, Read(p.Value, pi.PropertyType));
 				else Debug.LogWarning($"Resources: {type.Name} has no field {p.Name}");
 			}
 			return target;
@@ -62,11 +52,10 @@ namespace UnityEngine
 		static object Read(JsonElement e, Type t)
 		{
 			if (e.ValueKind == JsonValueKind.Null) return null;
-			t = Nullable.GetUnderlyingType(t) ?? t;
 			if (t == typeof(string)) return e.GetString();
-			if (t.IsEnum) return e.ValueKind == JsonValueKind.String ? Enum.Parse(t, e.GetString()) : Enum.ToObject(t, e.GetInt64());
+			if (t.IsEnum) return Enum.Parse(t, e.GetString());
 			if (t == typeof(bool)) return e.GetBoolean();
-			if (t.IsPrimitive || t == typeof(decimal)) return Convert.ChangeType(e.GetDouble(), t, CultureInfo.InvariantCulture);
+			if (t.IsPrimitive) return Convert.ChangeType(e.GetDouble(), t, CultureInfo.InvariantCulture);
 			if (t.IsArray)
 			{
 				var items = e.EnumerateArray().Select(x => Read(x, t.GetElementType())).ToArray();

@@ -11,11 +11,10 @@ namespace UnityEngine
 	public static class Debug
 	{
 		static void Write(string level, object message) => Console.WriteLine($"[{level}] {message}");
-		public static void Log(object message, Object context = null) => Write("Log", message);
+		public static void Log(object message) => Write("Log", message);
 		public static void LogWarning(object message, Object context = null) => Write("Warning", message);
-		public static void LogError(object message, Object context = null) => Write("Error", message);
+		public static void LogError(object message) => Write("Error", message);
 		public static void LogFormat(string format, params object[] args) => Write("Log", string.Format(format, args));
-		public static void LogException(Exception e) => Write("Exception", e.GetType().Name + ": " + e.Message);
 	}
 
 	public static class PlayerPrefs
@@ -26,7 +25,7 @@ namespace UnityEngine
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
-		static Store store = new Store();
+		static Store store;
 		static string file;
 
 		internal static void Load(string folder)
@@ -37,7 +36,7 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(store));
+			File.WriteAllText(file, JsonSerializer.Serialize(store));
 		}
 
 		public static bool HasKey(string key) => store.ints.ContainsKey(key) || store.strings.ContainsKey(key);
@@ -51,8 +50,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; private set; } = 640;
-		public static int height { get; private set; } = 1136;
+		public static int width { get; private set; }
+		public static int height { get; private set; }
 		internal static void SetSize(int w, int h) { width = w; height = h; }
 		public static void SetResolution(int w, int h, bool fullscreen) => SetSize(w, h);
 	}
@@ -61,7 +60,7 @@ namespace UnityEngine
 
 	public static partial class Application
 	{
-		public static string persistentDataPath { get; internal set; } = Path.GetTempPath();
+		public static string persistentDataPath { get; internal set; }
 		// the program's folder, as a player's data folder, without a closing separator
 		public static string dataPath => Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory);
 		public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");

@@ -1,7 +1,6 @@
 // Stands in for the Unity engine's value types: Vector2/3, Quaternion, Color, Rect, Bounds, Mathf,
 // Random, AnimationCurve/Keyframe, LayerMask and KeyCode.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -12,20 +11,16 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero => new Vector2(0, 0);
 		public static Vector2 one => new Vector2(1, 1);
-		public float magnitude => Mathf.Sqrt(x * x + y * y);
+		public float magnitude => MathF.Sqrt(x * x + y * y);
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => a * d;
-		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 		public static bool operator ==(Vector2 a, Vector2 b) => a.x == b.x && a.y == b.y;
 		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 		public override bool Equals(object o) => o is Vector2 v && v == this;
 		public override int GetHashCode() => HashCode.Combine(x, y);
-		public override string ToString() => $"({x:F1}, {y:F1})";
 	}
 
 	[Serializable]
@@ -39,21 +34,16 @@ namespace UnityEngine
 		public static Vector3 down => new Vector3(0, -1, 0);
 		public static Vector3 right => new Vector3(1, 0, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
-		public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => a * d;
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public static bool operator ==(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object o) => o is Vector3 v && v == this;
 		public override int GetHashCode() => HashCode.Combine(x, y, z);
-		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 	}
 
 	[Serializable]
@@ -68,31 +58,11 @@ namespace UnityEngine
 			AngleAxis(ey, Vector3.up) * AngleAxis(ex, Vector3.right) * AngleAxis(ez, Vector3.forward);
 		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		// axis is a unit vector
+		static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
-			float h = angle * Mathf.Deg2Rad / 2, s = Mathf.Sin(h);
-			axis = axis / axis.magnitude;
-			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, Mathf.Cos(h));
-		}
-
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float sx = 2 * (w * x - y * z), ex, ey, ez = 0;
-				if (Mathf.Abs(sx) > 0.9999f)
-				{
-					ex = 90 * Math.Sign(sx);
-					ey = MathF.Atan2(2 * (w * y - x * z), 1 - 2 * (y * y + z * z)) * Mathf.Rad2Deg;
-				}
-				else
-				{
-					ex = MathF.Asin(sx) * Mathf.Rad2Deg;
-					ey = MathF.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y)) * Mathf.Rad2Deg;
-					ez = MathF.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z)) * Mathf.Rad2Deg;
-				}
-				return new Vector3(Mathf.Repeat(ex, 360), Mathf.Repeat(ey, 360), Mathf.Repeat(ez, 360));
-			}
+			float h = angle * MathF.PI / 360, s = MathF.Sin(h);
+			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, MathF.Cos(h));
 		}
 
 		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
@@ -108,8 +78,6 @@ namespace UnityEngine
 			var r = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
 			return new Vector3(r.x, r.y, r.z);
 		}
-
-		public override string ToString() => $"({x:F3}, {y:F3}, {z:F3}, {w:F3})";
 	}
 
 	[Serializable]
@@ -126,12 +94,6 @@ namespace UnityEngine
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
 		public static Color operator *(Color a, Color b) => new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
-		public static Color operator *(Color a, float d) => new Color(a.r * d, a.g * d, a.b * d, a.a * d);
-		public static bool operator ==(Color a, Color b) => a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a;
-		public static bool operator !=(Color a, Color b) => !(a == b);
-		public override bool Equals(object o) => o is Color c && c == this;
-		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
-		public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
 	}
 
 	[Serializable]
@@ -151,21 +113,12 @@ namespace UnityEngine
 	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size => extents * 2;
 		public Vector3 min => center - extents;
 		public Vector3 max => center + extents;
-		public bool Contains(Vector3 p) =>
-			p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 	}
 
 	public static class Mathf
 	{
-		public const float PI = MathF.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI;
-		public static float Sin(float f) => MathF.Sin(f);
-		public static float Cos(float f) => MathF.Cos(f);
-		public static float Sqrt(float f) => MathF.Sqrt(f);
-		public static float Abs(float f) => Math.Abs(f);
-		public static float Min(float a, float b) => Math.Min(a, b);
 		public static int Min(int a, int b) => Math.Min(a, b);
 		public static float Max(float a, float b) => Math.Max(a, b);
 		public static int Max(int a, int b) => Math.Max(a, b);
@@ -173,14 +126,13 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0, 1);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0, length);
 		public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
 		public static int FloorToInt(float f) => (int)MathF.Floor(f);
 	}
 
 	public static class Random
 	{
-		static System.Random rng = new System.Random(0);
+		static System.Random rng;
 		public static void InitState(int s) => rng = new System.Random(s);
 		public static float value => (float)rng.NextDouble();
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
@@ -227,21 +179,7 @@ namespace UnityEngine
 		}
 	}
 
-	[Serializable]
-	public struct LayerMask
-	{
-		public int value;
-		public static implicit operator int(LayerMask m) => m.value;
-		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-	}
+	public struct LayerMask { }
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		Mouse0 = 323, Mouse1, Mouse2
-	}
+	public enum KeyCode { None, Escape, A, H, P, R, S }
 }
