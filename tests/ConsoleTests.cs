@@ -10,8 +10,9 @@ public class ConsoleTests
 	{
 		game.Run(Activator, Activator, Activator);
 		Assert.StartsWith("+ codeEntry", game.Show("UIController/codeEntry"));
-		if (code != null) game.Run("type " + code);
-		game.Run("enter", "wait 0.5");
+		// no code: the console's close button
+		game.Run(code != null ? "type " + code : "click UIController/codeEntry/doomed/closeButton");
+		game.Run(code != null ? "enter" : "wait 0.5", "wait 0.5");
 		Assert.StartsWith("- codeEntry", game.Show("UIController/codeEntry"));
 	}
 

@@ -30,9 +30,9 @@ public class GameOverTests
 		Assert.False(PlayerProfile.MissionsEnabled());
 		int coins = PlayerProfile.GetCoins();
 
-		game.Run("send UIController/gameOver OnClick_GetGift", "send UIController/gift OnClick_Collect", "wait 3");
+		game.Run("click UIController/gameOver/getGift/actionButton", "click UIController/gift/collectButton", "wait 3");
 		Assert.Contains("+ prizeAmount: 150", game.Show("UIController/gift"));
-		game.Run("send UIController/gift OnClick_Continue");
+		game.Run("click UIController/gift/continueButton");
 		Assert.Contains("Dialog: Enable Reminders?", game.Log);
 		game.Run("answer Yes", "wait 0.5");
 		Assert.Equal(coins + 150, PlayerProfile.GetCoins());
@@ -41,12 +41,12 @@ public class GameOverTests
 		Assert.Contains("+ infoLabel: 5h 59m to free gift", game.Show("UIController/gameOver/getGift"));
 		Assert.Contains("+ actionLabel: Get Prize!", game.Show("UIController/gameOver/getPrize"));
 
-		game.Run("send UIController/gameOver OnClick_GetPrize", "send UIController/prize OnClick_Claim", "wait 5");
+		game.Run("click UIController/gameOver/getPrize/actionButton", "click UIController/prize/buttonGrid/claimButtonGridSlot/claimButton", "wait 5");
 		var prize = game.Show("UIController/prize");
 		Assert.Contains("+ resultText: New Ship Unlocked!", prize);
 		Assert.Contains("+ prizeName: Sparrow", prize);
 		Assert.Equal(coins + 50, PlayerProfile.GetCoins());
-		game.Run("send UIController/prize OnClick_Play", "wait 1");
+		game.Run("click UIController/prize/buttonGrid/playButtonGridSlot/playButton", "wait 1");
 		Assert.Contains("Loaded ship sparrow", game.Log);
 		Assert.Contains("+ missionsButton", game.Show("UIController/title"));
 	}
@@ -123,10 +123,10 @@ public class GameOverTests
 			folder = first.folder;
 		}
 		using var game = Round(new Game(folder));
-		game.Run("send UIController/gameOver OnClick_Share", "wait 0.5");
+		game.Run("click UIController/gameOver/buttons/shareButton", "wait 0.5");
 		Assert.Contains("+ share\n  + image", game.Show("UIController/share").Replace("\r", ""));
 		Assert.Same(UIController.Instance.share.screenshotTexture, UIController.Instance.share.shareTexture.mainTexture);
-		game.Run("send UIController/share OnClick_Share");
+		game.Run("click UIController/share/shareButton");
 		Assert.Contains("SPAndroidShare: share 'Astro Attack' text 'I just scored " + GameContext.current.score, game.Log);
 
 		Assert.Contains("+ name: Pixel Game", game.Show("UIController/gameOver/crossOverLink"));

@@ -97,8 +97,8 @@ public class PlayTests
 		game.Run("wait 0.5");
 		Assert.Contains("Collected " + type, game.Log);
 		Assert.True(applied());
-		Assert.Contains("+ " + type, game.Show("UIController/powerupInfo/iconGrid"));
 		if (type == PowerupType.Coin || type == PowerupType.DoubleCoin) return;
+		Assert.Contains("+ " + type, game.Show("UIController/powerupInfo/iconGrid"));
 
 		game.Run("wait " + GameController.settings.powerups.powerupDuration);
 		Assert.Contains("Powerups ran out", game.Log);

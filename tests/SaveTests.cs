@@ -27,8 +27,8 @@ public class SaveTests
 		{
 			folder = game.folder;
 			game.Run("touch 320 200", "move 325 230", "move 330 260", "wait 40", "release", "wait 1",
-				"click UIController/gameOver/getGift/actionButton", "wait 1", "send UIController/gift OnClick_Collect", "wait 3",
-				"send UIController/gift OnClick_Continue", "wait 1", "answer No", "click UIController/gameOver/buttons/playButton", "wait 2",
+				"click UIController/gameOver/getGift/actionButton", "wait 1", "click UIController/gift/collectButton", "wait 3",
+				"click UIController/gift/continueButton", "wait 1", "answer No", "click UIController/gameOver/buttons/playButton", "wait 2",
 				Activator, Activator, Activator, "type ghost", "enter", "wait 1", "click UIController/secretUnlock/playButton",
 				"click UIController/title/optionsButton", "click UIController/options/soundButton",
 				"click UIController/options/backgroundBrightnessButton", "click UIController/options/controlSensitivityButton",

@@ -10,20 +10,20 @@ public class SecretTests
 	static T Secret<T>() where T : ShipSecret => AchievementService.Instance.secretShips.OfType<T>().Single();
 
 	// the ship is the player's and the secret unlock screen shows it at the (re)loaded round
-	static void AssertUnlocked(Game game)
+	static void AssertUnlocked(Game game, string ship)
 	{
 		game.Run("wait 1");
 		Assert.StartsWith("+ secretUnlock", game.Show("UIController/secretUnlock"));
-		Assert.Contains("shipName: Ghost", game.Show("UIController/secretUnlock"));
-		Assert.True(ShipService.Instance.isUnlocked(Ship("Ghost")));
-		Assert.Contains("Loaded ship ghost", game.Log);
+		Assert.Contains("shipName: " + ship, game.Show("UIController/secretUnlock"));
+		Assert.True(ShipService.Instance.isUnlocked(Ship(ship)));
+		Assert.Contains("Loaded ship " + ship.ToLower(), game.Log);
 	}
 
-	static void AssertLocked(Game game)
+	static void AssertLocked(Game game, string ship)
 	{
 		game.Run("wait 1");
 		Assert.StartsWith("- secretUnlock", game.Show("UIController/secretUnlock"));
-		Assert.False(ShipService.Instance.isUnlocked(Ship("Ghost")));
+		Assert.False(ShipService.Instance.isUnlocked(Ship(ship)));
 	}
 
 	[Fact]
@@ -44,7 +44,7 @@ public class SecretTests
 		Assert.Contains("GPG Achievement Increment success ID kill_invaders", game.Log);
 
 		game.Run("click UIController/gameOver/buttons/playButton");
-		AssertUnlocked(game);
+		AssertUnlocked(game, "Wraith");
 	}
 
 	[Fact]
@@ -52,7 +52,7 @@ public class SecretTests
 	{
 		using var game = new Game();
 		SecretCodeService.Instance.SubmitCode("doom_ghos");
-		AssertLocked(game);
+		AssertLocked(game, "Ghost");
 	}
 
 	[Fact]
@@ -61,11 +61,14 @@ public class SecretTests
 		using var game = new Game();
 		GameTriggers.GameStart(Ship("Comet"));
 		Assert.Contains("Secret:Progress:secret_set", game.Log);
+		game.Run("wait 0.2");
+		var flash = UIController.Instance.flash.sprite.color;
+		Assert.True(flash.r < 0.5f && flash.a > 0.5f, "the progress flash shows");
 		GameTriggers.GameStart(Ship("Sparrow"));
-		AssertLocked(game);
+		AssertLocked(game, "Phantom");
 		ShipService.Instance.Unlock(Ship("Sparrow"), false);
 		GameTriggers.GameStart(Ship("Sparrow"));
-		AssertUnlocked(game);
+		AssertUnlocked(game, "Phantom");
 	}
 
 	[Fact]
@@ -75,11 +78,11 @@ public class SecretTests
 		GameTriggers.GameEnd(Ship("Pixel"), 5);
 		GameTriggers.GameEnd(Ship("Comet"), 5);
 		GameTriggers.ShipSelect(Ship("Random"));
-		AssertLocked(game);
+		AssertLocked(game, "Shade");
 		GameTriggers.GameEnd(Ship("Pixel"), 5);
 		GameTriggers.ShipSelect(Ship("Comet"));
 		GameTriggers.ShipSelect(Ship("Random"));
-		AssertUnlocked(game);
+		AssertUnlocked(game, "Shade");
 	}
 
 	[Theory]
@@ -90,7 +93,7 @@ public class SecretTests
 	{
 		using var game = new Game();
 		GameTriggers.GameEnd(Ship("Comet"), points);
-		if (unlocks) AssertUnlocked(game); else AssertLocked(game);
+		if (unlocks) AssertUnlocked(game, "Wraith"); else AssertLocked(game, "Wraith");
 	}
 
 	[Fact]

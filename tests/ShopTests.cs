@@ -4,7 +4,7 @@ using Xunit;
 
 public class ShopTests
 {
-	// ships in the shop row: comet, random, sparrow, hornet, nova, ghost, midas, pixel
+	// ships in the shop row: comet, random, sparrow, hornet, nova, ghost, midas, pixel, phantom, shade, wraith
 	static Game OpenShop()
 	{
 		IAP.testPaid = false;
@@ -27,19 +27,20 @@ public class ShopTests
 	{
 		using var game = OpenShop();
 		Assert.Contains("+ shipName: Comet", game.Show("UIController/shop"));
-		Assert.Contains("text: 2/7", game.Show("UIController/shop/unlockCount"));
+		Assert.Contains("- crossOverInfo", game.Show("UIController/shop"));
+		Assert.Contains("text: 2/10", game.Show("UIController/shop/unlockCount"));
 
 		Assert.Contains("+ shipName: Nova", Next(game, 4));
 		Assert.Contains("+ buyButton\n    + text: $0.99", game.Show("UIController/shop").Replace("\r", ""));
 		game.Run("click UIController/shop/buyButton", "answer Yes", "wait 0.2");
 		Assert.Contains("IAP: purchase ship_nova not paid", game.Log);
 		Assert.Contains("Dialog: Purchase Error", game.Log);
-		Assert.Contains("text: 2/7", game.Show("UIController/shop/unlockCount"));
+		Assert.Contains("text: 2/10", game.Show("UIController/shop/unlockCount"));
 
 		Assert.Contains("+ crossOverName: Pixel Game", Next(game, 3));
-		game.Run("click UIController/shop/crossOverButton", "click UIController/shop/shareButton", "wait 1.1");
+		game.Run("click UIController/shop/crossOverInfo/crossOverButton", "click UIController/shop/shareButton", "wait 1.1");
 		Assert.Contains("OpenURL market://details?id=com.example.pixelgame", game.Log);
-		game.Run("send UIController/share OnClick_Share");
+		game.Run("click UIController/share/shareButton");
 		Assert.Contains("Check out my Pixel", game.Log);
 
 		game.Run("click UIController/shop/selectButton", "wait 0.5");
@@ -92,7 +93,7 @@ public class ShopTests
 		finally { IAP.testPaid = false; }
 		var shop = game.Show("UIController/shop");
 		Assert.Contains("+ selectButton\n    + text: Select", shop.Replace("\r", ""));
-		Assert.Contains("text: 3/7", shop);
+		Assert.Contains("text: 3/10", shop);
 		Assert.DoesNotContain("Purchase Error", game.Log);
 		game.Run("click UIController/shop/selectButton", "wait 0.5");
 		Assert.Equal("nova", PlayerProfile.GetActiveShipID());

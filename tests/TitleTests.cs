@@ -28,7 +28,7 @@ public class TitleTests
 		Assert.Contains("PlayGameServices: " + GameSocialService.Instance.activeLeaderboardId + " best " + best, again.Log);
 		again.Run("wait 4.1", "click UIController/title/achievementsButton");
 		Assert.Contains("PlayGameServices: achievements", again.Log);
-		again.Run("wait 4.1", "click UIController/title/feedbackButton", "answer Yes");
+		again.Run("wait 4.1", "click UIController/title/themeWidgetContainer/feedbackButton", "answer Yes");
 		Assert.Contains("OpenURL mailto:" + GameController.settings.feedbackEmail, again.Log);
 
 		again.Run("click UIController/title/missionsButton");
@@ -71,8 +71,11 @@ public class TitleTests
 	public void FeedbackMailOpensOnlyWhenConfirmed()
 	{
 		using var game = new Game();
-		game.Run("click UIController/title/feedbackButton", "answer No");
+		game.Run("click UIController/title/themeWidgetContainer/feedbackButton", "answer No");
 		Assert.Contains("Dialog: Feedback", game.Log);
 		Assert.DoesNotContain("OpenURL mailto:", game.Log);
+		game.Run("touch 320 200", "move 330 260", "wait 0.1", "click UIController/title/themeWidgetContainer/feedbackButton");
+		Assert.Contains("- themeWidgetContainer", game.Show("UIController/title"));
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(game.Log, "Dialog: Feedback"));
 	}
 }

@@ -39,7 +39,7 @@ public class ToolsTests
 		game.Run("send ShipScreenshotGenerator GenerateShareImages", "wait 3");
 		var ships = GameController.settings.ships.SelectMany(l => l.ships).Where(s => !s.isRandom).Select(s => s.id + ".png");
 		Assert.Equal(ships.OrderBy(s => s), Directory.GetFiles(folder, "*.png").Select(Path.GetFileName).OrderBy(s => s));
-		game.Run("click UIController/title/shopButton", "wait 0.5", "click UIController/shop/shareButton", "wait 0.5", "send UIController/share OnClick_Share", "wait 0.5");
+		game.Run("click UIController/title/shopButton", "wait 0.5", "click UIController/shop/shareButton", "wait 0.5", "click UIController/share/shareButton", "wait 0.5");
 		Assert.Contains("with " + new FileInfo(Path.Combine(folder, "comet.png")).Length + " bytes", game.Log);
 	}
 }
