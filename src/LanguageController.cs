@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text.Json;
 using UnityEngine;
 
 public class LanguageController : SingletonBehaviour<LanguageController>
@@ -24,11 +23,6 @@ public class LanguageController : SingletonBehaviour<LanguageController>
 
 	protected override void SingletonAwake()
 	{
-		var tables = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(Resources.Load<TextAsset>("Localization").text);
-		foreach(var table in tables)
-		{
-			Localization.Load(table.Key, table.Value);
-		}
 		Apply((Language)Enum.Parse(typeof(Language), OptionsService.GetLanguage()));
 	}
 

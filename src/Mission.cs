@@ -180,7 +180,6 @@ public class Mission
 		}
 		else
 		{
-			isActive = false;
 			Debug.Log("Deactivating mission " + objective.GetType().Name);
 			objective.Deactivate();
 		}

@@ -5,6 +5,7 @@
 // UI units are screen pixels.
 using System.Collections.Generic;
 using System.Reflection;
+using System.Text.Json;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -154,12 +155,18 @@ public class UIProgressBar : MonoBehaviour
 	public float value { get { return v; } set { v = Mathf.Clamp01(value); } }
 }
 
-// The localisation table: the game loads each language's entries; Get reads the current one.
+// The localisation table: each language's entries, loaded from the Resources asset "Localization"
+// when first needed; Get reads the current language's.
 public static class Localization
 {
 	public static event System.Action onLocalize;
-	static readonly Dictionary<string, Dictionary<string, string>> tables = new Dictionary<string, Dictionary<string, string>>();
+	static Dictionary<string, Dictionary<string, string>> loaded;
 	static string current;
+
+	static Dictionary<string, Dictionary<string, string>> tables
+	{
+		get { return loaded ?? (loaded = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(Resources.Load<TextAsset>("Localization").text)); }
+	}
 
 	public static string language
 	{
@@ -169,12 +176,6 @@ public static class Localization
 			current = value;
 			if (onLocalize != null) onLocalize();
 		}
-	}
-
-	public static void Load(string language, Dictionary<string, string> entries)
-	{
-		tables[language] = entries;
-		if (language == current && onLocalize != null) onLocalize();
 	}
 
 	public static bool Exists(string key)

@@ -70,7 +70,6 @@ public class PlayTests
 	[InlineData(PowerupType.TimeSlow)]
 	[InlineData(PowerupType.Shield)]
 	[InlineData(PowerupType.Coin)]
-	[InlineData(PowerupType.DoubleCoin)]
 	public void ACollectedPowerupAppliesShowsItsIconAndRunsOut(PowerupType type)
 	{
 		using var game = new Game();

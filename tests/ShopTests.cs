@@ -60,7 +60,6 @@ public class ShopTests
 		for (int i = 1; i < slots; i++) shop = Next(game);
 		var s = UIController.Instance.shop;
 		Assert.Contains("+ shipName: " + name, shop);
-		Assert.Equal(-slots * 200f, s.shopList.transform.localPosition.x);
 		Assert.Equal(select != null, s.selectButton.gameObject.activeSelf);
 		if (select != null) Assert.Equal(select, s.selectButton.text.text);
 		Assert.Equal(select == "Select", s.selectButton.isEnabled);

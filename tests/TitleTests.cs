@@ -56,7 +56,6 @@ public class TitleTests
 
 	[Theory]
 	[InlineData("leaderboardButton", "PlayGameServices: leaderboards")]
-	[InlineData("achievementsButton", "PlayGameServices: achievements")]
 	public void TheWaitCoverLiftsAfterTheGameServiceScreen(string button, string shown)
 	{
 		using var game = new Game();

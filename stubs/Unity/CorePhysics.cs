@@ -1,5 +1,5 @@
 // Stands in for the Unity engine's physics and cameras: 3D box colliders hit by Physics.Raycast,
-// 2D box and circle colliders whose overlaps all count as trigger contacts (OnTriggerEnter2D/
+// 2D box colliders whose overlaps all count as trigger contacts (OnTriggerEnter2D/
 // OnTriggerExit2D, once per frame), 2D rigidbodies as markers, and orthographic cameras mapping
 // screen, viewport and world.
 using System;
@@ -83,21 +83,12 @@ namespace UnityEngine
 	{
 		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 		internal abstract Vector2 half { get; }
-		internal abstract float radius2D { get; }
 	}
 
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = Vector2.one;
 		internal override Vector2 half => new Vector2(Math.Abs(size.x * transform.lossyScale.x) / 2, Math.Abs(size.y * transform.lossyScale.y) / 2);
-		internal override float radius2D => 0;
-	}
-
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-		internal override Vector2 half => Vector2.zero;
-		internal override float radius2D => radius * Math.Max(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y));
 	}
 
 	public static class Physics2D
@@ -107,14 +98,13 @@ namespace UnityEngine
 		internal static void Contacts()
 		{
 			var cols = Engine.roots.ToArray().SelectMany(r => r.GetComponentsInChildren<Collider2D>()).Where(c => c.enabled).OrderBy(c => c.id)
-				.Select(c => (c, at: (Vector2)c.transform.position, c.half, r: c.radius2D)).ToList();
+				.Select(c => (c, at: (Vector2)c.transform.position, c.half)).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < cols.Count; i++)
 				for (int j = i + 1; j < cols.Count; j++)
 				{
 					var (a, b) = (cols[i], cols[j]);
-					float dx = Math.Max(0, Math.Abs(a.at.x - b.at.x) - a.half.x - b.half.x), dy = Math.Max(0, Math.Abs(a.at.y - b.at.y) - a.half.y - b.half.y);
-					if (dx * dx + dy * dy <= (a.r + b.r) * (a.r + b.r)) now.Add((a.c, b.c));
+					if (Math.Abs(a.at.x - b.at.x) <= a.half.x + b.half.x && Math.Abs(a.at.y - b.at.y) <= a.half.y + b.half.y) now.Add((a.c, b.c));
 				}
 			var old = contacts;
 			contacts = now;

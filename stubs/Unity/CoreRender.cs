@@ -37,7 +37,6 @@ namespace UnityEngine
 				mat.owner = this;
 				return mat;
 			}
-			set { mat = value; }
 		}
 	}
 
