@@ -86,8 +86,7 @@ public class PlayTests
 			PowerupType.SplitShot => () => shooter.splitShotEnabled,
 			PowerupType.TimeSlow => () => Time.timeScale < 0.9f,
 			PowerupType.Shield => () => player.hasShield,
-			PowerupType.Coin => () => PlayerProfile.GetCoins() == coins + 1,
-			_ => () => PlayerProfile.GetCoins() == coins + 2,
+			_ => () => PlayerProfile.GetCoins() == coins + 1,
 		};
 		Assert.False(applied());
 
@@ -96,7 +95,7 @@ public class PlayTests
 		game.Run("wait 0.5");
 		Assert.Contains("Collected " + type, game.Log);
 		Assert.True(applied());
-		if (type == PowerupType.Coin || type == PowerupType.DoubleCoin) return;
+		if (type == PowerupType.Coin) return;
 		Assert.Contains("+ " + type, game.Show("UIController/powerupInfo/iconGrid"));
 
 		game.Run("wait " + GameController.settings.powerups.powerupDuration);
