@@ -53,6 +53,7 @@ public class PlayerController : SingletonBehaviour<PlayerController>
 
 	public void Collect(Powerup powerup)
 	{
+		if(!ship.gameObject.activeSelf) return;
 		PowerupEffect effect = powerup.effect;
 		Debug.Log("Collected " + effect.type);
 
@@ -144,6 +145,7 @@ public class PlayerController : SingletonBehaviour<PlayerController>
 
 	public void Hit(Enemy source, PlayerDeathMethod method)
 	{
+		if(!ship.gameObject.activeSelf) return;
 		if(hasShield)
 		{
 			Debug.Log("Shield took the hit");
