@@ -1,6 +1,7 @@
 /*
  * Recoil: Kick pushes the object by kickOffset, and it eases back over recoverTime. The offset is
- * added on top of wherever other code puts the object.
+ * added on top of wherever other code puts the object, from LateUpdate until the next Update, so
+ * a position other code reads during the frame (a camera shake's start) never holds it.
  */
 using UnityEngine;
 
@@ -11,17 +12,27 @@ public class KickEffect : MonoBehaviour
 
 	private float amount;
 	private Vector3 applied;
+	private Vector3 placed;
 
 	public void Kick()
 	{
 		amount = 1f;
 	}
 
+	void Update()
+	{
+		// unless other code has put the object somewhere since
+		if(transform.localPosition == placed)
+		{
+			transform.localPosition -= applied;
+		}
+	}
+
 	void LateUpdate()
 	{
 		amount = Mathf.Max(0f, amount - Time.unscaledDeltaTime / recoverTime);
-		Vector3 offset = kickOffset * amount;
-		transform.localPosition += offset - applied;
-		applied = offset;
+		applied = kickOffset * amount;
+		transform.localPosition += applied;
+		placed = transform.localPosition;
 	}
 }
