@@ -9,8 +9,6 @@ internal class GamePlayState : FSMState<GameController>
 
 	public override void OnEnter() 
 	{
-		SingletonBehaviour<MissionService>.Instance.StartGame();
-
 		SingletonBehaviour<SpawnController>.Instance.StartSpawn();
 		
 		if(context.activeShip.isCrossover)
@@ -25,6 +23,7 @@ internal class GamePlayState : FSMState<GameController>
 		UIController.Instance.title.HideLogo();
 
 		UIController.Instance.gameOver.missionSummary.SetStartingData();
+		SingletonBehaviour<MissionService>.Instance.StartGame();
 
 		GameTriggers.GameStart(context.activeShip);
 	}
