@@ -199,4 +199,41 @@ public class PlayTests
 		for (int i = 0; i < settings.maxDifficulty; i++) GameController.Instance.IncreaseDifficulty();
 		Assert.Equal(settings.bpmMax, Beat.Instance.bpm);
 	}
+
+	[Fact]
+	public void AnInvaderItsShotAndACoinReachingTheShipInOneStepEndTheRoundOnce()
+	{
+		using var game = new Game();
+		StartRound(game);
+		var at = PlayerController.Instance.ship.transform.position;
+		var enemy = PoolManager.Instance.enemies.invaders[0].Get();
+		enemy.Init(Enemy.ItemType.None, 5, EnemyType.Invader, 1, 0, false, 0, 1f);
+		enemy.SetActiveInPlay();
+		enemy.transform.position = at;
+		var bullet = PoolManager.Instance.bullets.enemy.Get();
+		bullet.transform.position = at;
+		bullet.Fire(enemy);
+		PoolManager.Instance.powerups.GetPool(PowerupType.Coin).Get().transform.position = at;
+		game.Run("release", "wait 4");
+		var log = game.Log;
+		Assert.Equal(1, Count(log, "Player destroyed"));
+		Assert.DoesNotContain("Collected Coin", log);
+		Assert.True(log.IndexOf("Entering state GameEndingState") < log.IndexOf("Saved screenshot"));
+		Assert.True(log.IndexOf("Saved screenshot") < log.IndexOf("Entering state GameOverState"));
+	}
+
+	[Fact]
+	public void ShakesDuringTheShotsKicksLeaveTheCameraWhereItStarted()
+	{
+		using var game = new Game();
+		var camera = CameraController.Instance.transform;
+		var start = camera.localPosition;
+		StartRound(game);
+		// the finger sweeps until the round is over
+		for (int i = 0; i < 60 && !game.Log.Contains("Entering state GameOverState"); i++)
+			game.Run("move " + (i % 2 * 440 + 100) + " 260", "wait 0.5");
+		Assert.Contains("destroyed (Shot)", game.Log);
+		Assert.Contains("Entering state GameOverState", game.Log);
+		Assert.Equal(start, camera.localPosition);
+	}
 }
