@@ -16,7 +16,7 @@ public class GameOverTests
 		return game.Run("release", "wait 0.5");
 	}
 
-	internal static Game Again(Game game) => Round(game.Run("send UIController/gameOver OnClick_Play", "wait 1"));
+	internal static Game Again(Game game) => Round(game.Run("click UIController/gameOver/buttons/playButton", "wait 1"));
 
 	static int Count(string text, string part) => (text.Length - text.Replace(part, "").Length) / part.Length;
 

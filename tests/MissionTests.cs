@@ -101,8 +101,8 @@ public class MissionTests
 		using var game = GameOverTests.Round(new Game());
 		// the easy slot can only get the shots mission
 		GameController.settings.missions.missions.RemoveAll(m => m is MissionKillData || m is MissionCollectPowerupData);
-		game.Run("send UIController/gameOver OnClick_GetGift", "send UIController/gift OnClick_Collect", "wait 3",
-			"send UIController/gift OnClick_Continue", "answer No", "wait 0.5");
+		game.Run("click UIController/gameOver/getGift/actionButton", "click UIController/gift/collectButton", "wait 3",
+			"click UIController/gift/continueButton", "answer No", "wait 0.5");
 		Assert.True(Slots[0].isEmpty);
 		GameOverTests.Again(game);
 		Assert.True(Slots[0].mission.progress > 0);
