@@ -233,10 +233,10 @@ static class UICamera
 	static GameObject pressed;
 	static Vector2 start, last;
 
-	// OnClick to the object; its UIButton, if enabled, runs onClick. A disabled or hidden button takes no touch.
+	// OnClick to the object; its UIButton, if enabled, runs onClick. A disabled button takes no touch.
 	internal static void Click(GameObject go)
 	{
-		if (Live(go) && go.activeInHierarchy) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		if (Live(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
 	static bool Live(GameObject go)
