@@ -11,8 +11,9 @@ public class ConsoleTests
 		game.Run(Activator, Activator, Activator);
 		Assert.StartsWith("+ codeEntry", game.Show("UIController/codeEntry"));
 		// no code: the console's close button
-		game.Run(code != null ? "type " + code : "click UIController/codeEntry/doomed/closeButton");
-		game.Run(code != null ? "enter" : "wait 0.5", "wait 0.5");
+		if (code != null) game.Run("type " + code, "enter");
+		else game.Run("click UIController/codeEntry/doomed/closeButton");
+		game.Run("wait 0.5");
 		Assert.StartsWith("- codeEntry", game.Show("UIController/codeEntry"));
 	}
 
