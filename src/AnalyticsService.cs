@@ -170,9 +170,9 @@ public static class AnalyticsService
 
         // convert amount to cents
         float amountFloat;
-        if (float.TryParse(amount, out amountFloat))
+        if (float.TryParse(amount, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out amountFloat))
         {
-            int amountInCents = (int)(amountFloat * 100);
+            int amountInCents = Mathf.RoundToInt(amountFloat * 100);
             GameAnalytics.NewBusinessEvent(currency, amountInCents, "ship", shipId, "shop");
         }
         else

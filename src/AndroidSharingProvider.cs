@@ -40,6 +40,12 @@ public class AndroidSharingProvider : ISharingProvider
 		{
 			var www = new WWW(imageLocation);
 			yield return www;
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				Debug.LogError("Could not load " + imageLocation + ": " + www.error);
+				if (callback != null) callback(false);
+				yield break;
+			}
 			Debug.Log("Loaded " + www.bytesDownloaded);
 			bytes = www.bytes;
 		}

@@ -17,7 +17,11 @@ public abstract class GameAchievement : BaseAchievement {
 
 	public string platformId {
 		get {
+#if UNITY_IOS
+			return iosId;
+#else
 			return androidId;
+#endif
 		}
 	}
 

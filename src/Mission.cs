@@ -181,6 +181,7 @@ public class Mission
 		else
 		{
 			Debug.Log("Deactivating mission " + objective.GetType().Name);
+			isActive = false;
 			objective.Deactivate();
 		}
 	}

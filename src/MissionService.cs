@@ -73,7 +73,6 @@ public class MissionService : SingletonBehaviour<MissionService>
 			if(!slot.isEmpty && slot.mission.hasExpired)
 			{
 				Debug.Log("Slot " + slot.slotId + " has expired - refreshing");
-				AnalyticsService.ExpireMission(slot.mission.config.reportId);
 
 				if(slot.mission.isComplete && !slot.mission.isRewarded)
 				{
@@ -82,6 +81,7 @@ public class MissionService : SingletonBehaviour<MissionService>
 				else
 				{
 					Debug.Log("EXPIRED. Getting new mission: " + slot.mission.ToString());
+					AnalyticsService.ExpireMission(slot.mission.config.reportId);
 					slot.ClearMission();
 				}
 			}
@@ -151,7 +151,7 @@ public class MissionService : SingletonBehaviour<MissionService>
 			reward = 0;
 			return;
 		}
-		reward = slot.mission.config.tier.reward;
+		reward = slot.mission.GetRewardAmount();
 		slot.ClearMission();
 		RefreshMissions();
 	}
@@ -193,8 +193,8 @@ public class MissionService : SingletonBehaviour<MissionService>
 		}
 	}
 
-	void OnApplicationFocus(bool didLoseFocus)
+	void OnApplicationFocus(bool hasFocus)
 	{
-		OnApplicationPause(didLoseFocus);
+		OnApplicationPause(!hasFocus);
 	}
 }

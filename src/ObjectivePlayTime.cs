@@ -46,6 +46,7 @@ public class ObjectivePlayTime : Objective
 	
 	public override void GameStart ()
 	{
+		playTime = 0;
 		isPlaying = true;
 		playerDead = false;
 	}

@@ -82,6 +82,7 @@ public class ScreenshotCamera : SingletonBehaviour<ScreenshotCamera>
         RenderTexture.active = null;
 
         byte[] bytes = tex.EncodeToPNG();
+        Destroy(tex);
         System.IO.File.WriteAllBytes(ScreenshotLocation, bytes);
         Debug.Log("Saved screenshot to " + ScreenshotLocation);
     }

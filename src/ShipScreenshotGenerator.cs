@@ -29,6 +29,7 @@ public class ShipScreenshotGenerator : MonoBehaviour {
 
 		// encode that texture2d
 		byte[] bytes = tex.EncodeToPNG();
+		Destroy(tex);
 		var path = ShipService.GetShareImage(shipData);
 		File.WriteAllBytes(path, bytes);
 		Debug.Log("Saved image to " + path);

@@ -9,7 +9,7 @@ public class UIBackButton : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
         {
             GetComponent<UIButton>().onClick.ForEach((EventDelegate a) => { a.Execute(); });
 		}

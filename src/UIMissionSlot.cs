@@ -112,9 +112,9 @@ public class UIMissionSlot : MonoBehaviour
 
 	public void AnimateProgress()
 	{
-		int progress = slot.mission.progress;
+		int progress = slot.isEmpty ? 0 : slot.mission.progress;
 
-		if (slot.mission.isRewarded || !isInSync)
+		if (!isInSync || slot.mission.isRewarded)
 		{
 			LoadData();
 		}

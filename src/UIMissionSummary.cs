@@ -81,8 +81,8 @@ public class UIMissionSummary : MonoBehaviour
 		}
 	}
 
-	void OnApplicationFocus(bool didLoseFocus)
+	void OnApplicationFocus(bool hasFocus)
 	{
-		OnApplicationPause(didLoseFocus);
+		OnApplicationPause(!hasFocus);
 	}
 }

@@ -26,7 +26,9 @@ public class UIShare : MonoBehaviour {
 
         yield return www;
 
+        if (shareTexture.mainTexture != screenshotTexture) Destroy(shareTexture.mainTexture);
         shareTexture.mainTexture = www.texture;
+        www.Dispose();
         imageTween.Show(instantly: false);
     }
 

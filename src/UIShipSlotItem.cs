@@ -38,7 +38,7 @@ public class UIShipSlotItem : MonoBehaviour {
 	{
 		bool unlocked = ShipService.Instance.isAvailableForPlay(data);
 		
-		MeshRenderer[] renderers = modelSpawn.transform.GetComponentsInChildren<MeshRenderer>();
+		MeshRenderer[] renderers = modelSpawn.transform.GetComponentsInChildren<MeshRenderer>(true);
 		
 		unlockAnimator.Reset();
 		

@@ -39,6 +39,11 @@ public class UISliderList : MonoBehaviour
 		else
 		{
 			var slot = GetNextSlot();
+			if (slot == null)
+			{
+				Debug.LogWarning("No free slot for " + action.name);
+				return;
+			}
 			slot.Set(action);
 
 			if (isShowing)

@@ -22,9 +22,8 @@ public class ViewportAnchor : MonoBehaviour
         if (gameCamera != null)
         {
             Vector3 target = gameCamera.ViewportToWorldPoint(viewportPosition);
-            // The point is converted into camera-local space with z dropped, so viewport (0.5,
-            // 0.5) gives x and y of zero, which is then set as the world position.
-            transform.position = (Vector2)gameCamera.transform.InverseTransformPoint(target);
+            // The world point is set as the position with z dropped.
+            transform.position = (Vector2)target;
         }
     }
 

@@ -107,4 +107,15 @@ public class MissionTests
 		GameOverTests.Again(game);
 		Assert.True(Slots[0].mission.progress > 0);
 	}
+
+	[Fact]
+	public void PlayTimeCountsOneRoundAtATime()
+	{
+		using var game = new Game();
+		PlayerProfile.SetGiftClaimTime(DateTime.Now);
+		var mission = Give(2, "playtime", "MISSION_92", 0);
+		// two rounds of under a minute each, more than a minute together
+		GameOverTests.Again(GameOverTests.Round(game));
+		Assert.False(mission.isComplete);
+	}
 }

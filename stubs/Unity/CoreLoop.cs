@@ -366,12 +366,14 @@ namespace UnityEngine
 	public class WWW
 	{
 		public readonly byte[] bytes;
+		public readonly string error;
 		public WWW(string url)
 		{
 			var path = url.StartsWith("file://") ? url.Substring(7) : url;
 			if (File.Exists(path)) bytes = File.ReadAllBytes(path);
-			else { bytes = new byte[0]; Debug.Log("WWW cannot open " + url); }
+			else { bytes = new byte[0]; error = "cannot open " + url; }
 		}
+		public void Dispose() { }
 		public int bytesDownloaded => bytes.Length;
 		public Texture2D texture => bytes.Length >= 24
 			? new Texture2D(bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19], bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23])

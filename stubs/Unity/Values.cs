@@ -128,6 +128,7 @@ namespace UnityEngine
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
 		public static int FloorToInt(float f) => (int)MathF.Floor(f);
+		public static int RoundToInt(float f) => (int)MathF.Round(f);
 	}
 
 	public static class Random
