@@ -1,4 +1,4 @@
-// Job 4: the pause button and going to the background during a round stop time; resume counts down.
+// The pause button and going to the background during a round stop time; resume counts down.
 using UnityEngine;
 using Xunit;
 

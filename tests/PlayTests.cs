@@ -1,4 +1,4 @@
-// Jobs 2 and 3: a round on the beat, kills and score, the hit that ends it, powerups and coins;
+// A round on the beat, kills and score, the hit that ends it, powerups and coins;
 // and the rules they rest on: enemy damage, the powerup table, the drop counters, difficulty.
 using System;
 using System.Collections.Generic;
