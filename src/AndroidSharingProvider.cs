@@ -22,7 +22,7 @@ public class AndroidSharingProvider : ISharingProvider
 
 	public void Share(string message, string imageLocation, Action<bool> callback)
 	{
-		SingletonBehaviour<GameController>.Instance.StartCoroutine(ShareImage(message, imageLocation, callback));
+		GameController.Instance.StartCoroutine(ShareImage(message, imageLocation, callback));
 	}
 
 	private IEnumerator ShareImage(string message, string imageLocation, Action<bool> callback)

@@ -9,8 +9,8 @@ public class BigShotPowerupEffect : PowerupEffect {
     public override PowerupType type { get { return PowerupType.BigShot; } }
 
     public override void Apply(PlayerController player) {
-        SingletonBehaviour<AudioController>.Instance.Powerup();
-        SingletonBehaviour<UIController>.Instance.ShowPowerup(this);
+        AudioController.Instance.Powerup();
+        UIController.Instance.ShowPowerup(this);
         player.EnableBigShot();
     }
 }

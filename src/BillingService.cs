@@ -251,7 +251,7 @@ public class BillingService : SingletonBehaviour<BillingService>
     {
         var result = new List<string>();
         
-        var serv = SingletonBehaviour<ShipService>.Instance;
+        var serv = ShipService.Instance;
 
         foreach (var ship in serv.GetAllShips())
         {
@@ -300,7 +300,7 @@ public class EditorBillingProvider : IBillingProvider
     {
         get
         {
-            return SingletonBehaviour<BillingService>.Instance.editorSettings;
+            return BillingService.Instance.editorSettings;
         }
     }
     
@@ -308,7 +308,7 @@ public class EditorBillingProvider : IBillingProvider
     {
         get
         {
-            return SingletonBehaviour<BillingService>.Instance.editorSettings.fetched;
+            return BillingService.Instance.editorSettings.fetched;
         }
     }
 
@@ -390,7 +390,7 @@ public class EditorBillingProvider : IBillingProvider
         }
 
         var data = new List<IAPProduct>();
-        var shipServ = SingletonBehaviour<ShipService>.Instance;
+        var shipServ = ShipService.Instance;
         
         foreach (var ship in shipServ.GetAllShips())
         {
@@ -437,12 +437,12 @@ public class EditorBillingProvider : IBillingProvider
 
     public void Fetch(List<string> ids, Action<bool, List<IAPProduct>> callback = null)
     {
-        SingletonBehaviour<GameController>.Instance.StartCoroutine(DoFetch(callback));
+        GameController.Instance.StartCoroutine(DoFetch(callback));
     }
 
     public void Purchase(IAPProduct product, bool consumable, Action<bool, string, IAPProduct, string> callback = null)
     {
-        SingletonBehaviour<GameController>.Instance.StartCoroutine(DoPurchase(product, callback));
+        GameController.Instance.StartCoroutine(DoPurchase(product, callback));
     }
 
     public void RestorePurchases()

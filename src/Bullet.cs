@@ -44,8 +44,8 @@ public abstract class Bullet : MonoBehaviour
 
 	protected void PlayImpact()
 	{
-		SingletonBehaviour<AudioController>.Instance.Impact();
-		PooledParticleSystem impact = SingletonBehaviour<PoolManager>.Instance.particles.impact.Get();
+		AudioController.Instance.Impact();
+		PooledParticleSystem impact = PoolManager.Instance.particles.impact.Get();
 		impact.transform.position = transform.position + Vector3.forward * GameController.ExplosionOffset;
 	}
 

@@ -22,7 +22,7 @@ public class CoinPowerupEffect : PowerupEffect {
     }
 
     public override void Apply(PlayerController player) {
-        SingletonBehaviour<GameController>.Instance.StartCoroutine(CollectCoins(value));
+        GameController.Instance.StartCoroutine(CollectCoins(value));
     }
 
     /// <summary>
@@ -32,12 +32,12 @@ public class CoinPowerupEffect : PowerupEffect {
     IEnumerator CollectCoins(int count) {
         int i = 0;
         while (i < value) {
-            if (!SingletonBehaviour<GameController>.Instance.isPlaying) {
+            if (!GameController.Instance.isPlaying) {
                 yield break;
             }
-            SingletonBehaviour<GameController>.Instance.CollectCoins(1);
-            SingletonBehaviour<UIController>.Instance.ShowPowerup(this);
-            SingletonBehaviour<AudioController>.Instance.CoinCollect();
+            GameController.Instance.CollectCoins(1);
+            UIController.Instance.ShowPowerup(this);
+            AudioController.Instance.CoinCollect();
             yield return new WaitForSeconds(collectDelay);
             i++;
         }

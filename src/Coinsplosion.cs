@@ -11,7 +11,7 @@ public class Coinsplosion : MonoBehaviour
 	public void Explode(Vector3 position, int coins)
 	{
 		Debug.Log("Coinsplosion of " + coins + " coins");
-		SingletonBehaviour<AudioController>.Instance.Coinsplosion();
+		AudioController.Instance.Coinsplosion();
 		StartCoroutine(Burst(position, Mathf.Clamp(coins, 1, maxCoins)));
 	}
 

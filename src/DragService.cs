@@ -42,7 +42,7 @@ public class DragService : SingletonBehaviour<DragService>
 
     void LateUpdate()
     {
-        if (!SingletonBehaviour<GameController>.Instance.allowInput)
+        if (!GameController.Instance.allowInput)
         {
             return;
         }

@@ -16,7 +16,7 @@ public class EditorSharingProvider : ISharingProvider
     {
     	UnityEngine.Debug.Log(string.Format("Share {0}", message));
 		
-		SingletonBehaviour<GameController>.Instance.ShowDialog("Not Supported", "Sharing is not currently supported", "Ok", null);
+		GameController.Instance.ShowDialog("Not Supported", "Sharing is not currently supported", "Ok", null);
 
 		if (callback != null) callback(false);
 	}
@@ -25,7 +25,7 @@ public class EditorSharingProvider : ISharingProvider
 	{
     	UnityEngine.Debug.Log(string.Format("Share {0} {1}", message, imageLocation));
     	
-    	SingletonBehaviour<GameController>.Instance.ShowDialog("Not Supported", "Sharing is not currently supported", "Ok", null);
+    	GameController.Instance.ShowDialog("Not Supported", "Sharing is not currently supported", "Ok", null);
 
     	if (callback != null) callback(false);
 	}

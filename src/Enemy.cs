@@ -162,17 +162,17 @@ public class Enemy : MonoBehaviour
 
 	void Shoot()
 	{
-		EnemyBullet bullet = SingletonBehaviour<PoolManager>.Instance.bullets.enemy.Get();
+		EnemyBullet bullet = PoolManager.Instance.bullets.enemy.Get();
 		bullet.transform.position = transform.position;
 		bullet.Fire(this);
 
 		if(enemyType == EnemyType.Brute)
 		{
-			SingletonBehaviour<AudioController>.Instance.InvaderShootHeavy();
+			AudioController.Instance.InvaderShootHeavy();
 		}
 		else
 		{
-			SingletonBehaviour<AudioController>.Instance.InvaderShoot();
+			AudioController.Instance.InvaderShoot();
 		}
 	}
 
@@ -196,7 +196,7 @@ public class Enemy : MonoBehaviour
 				return;
 			}
 		}
-		PlayEffect(SingletonBehaviour<PoolManager>.Instance.particles.damaged);
+		PlayEffect(PoolManager.Instance.particles.damaged);
 	}
 
 	void PlayEffect(ParticleSystemPool pool)
@@ -208,8 +208,8 @@ public class Enemy : MonoBehaviour
 	{
 		Debug.Log(enemyType + " destroyed (" + method + ") +" + points);
 
-		SingletonBehaviour<GameController>.Instance.AddScore(points);
-		SingletonBehaviour<UIFloatyTextController>.Instance.Show(transform, points);
+		GameController.Instance.AddScore(points);
+		UIFloatyTextController.Instance.Show(transform, points);
 
 		if(onDestroyed != null)
 		{
@@ -219,14 +219,14 @@ public class Enemy : MonoBehaviour
 
 		if(item != ItemType.None)
 		{
-			SingletonBehaviour<PowerupController>.Instance.Drop(item, transform.position);
+			PowerupController.Instance.Drop(item, transform.position);
 		}
 
-		PoolManager.ParticlePools particles = SingletonBehaviour<PoolManager>.Instance.particles;
+		PoolManager.ParticlePools particles = PoolManager.Instance.particles;
 		PlayEffect(enemyType == EnemyType.Invader ? particles.explosions : particles.bigExplosions);
 
-		SingletonBehaviour<CameraController>.Instance.Shake();
-		SingletonBehaviour<AudioController>.Instance.InvaderExplosion();
+		CameraController.Instance.Shake();
+		AudioController.Instance.InvaderExplosion();
 
 		Return();
 	}
@@ -262,7 +262,7 @@ public class Enemy : MonoBehaviour
 		}
 		else if(other.GetComponent<PlayerShip>() != null)
 		{
-			SingletonBehaviour<PlayerController>.Instance.Hit(this, PlayerDeathMethod.Collision);
+			PlayerController.Instance.Hit(this, PlayerDeathMethod.Collision);
 			if(!unstoppable)
 			{
 				Kill(EnemyDeathMethod.Collision);

@@ -18,7 +18,7 @@ public class EnemyBullet : Bullet
 		{
 			PlayImpact();
 			Return();
-			SingletonBehaviour<PlayerController>.Instance.Hit(source, PlayerDeathMethod.Shot);
+			PlayerController.Instance.Hit(source, PlayerDeathMethod.Shot);
 		}
 	}
 }

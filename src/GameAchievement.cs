@@ -34,7 +34,7 @@ public abstract class GameAchievement : BaseAchievement {
 
 	public int GetProgress()
 	{
-		return SingletonBehaviour<CounterService>.Instance.Get(counterId);
+		return CounterService.Instance.Get(counterId);
 	}
 
 	protected void IncrementProgress(int value = 1)
@@ -50,7 +50,7 @@ public abstract class GameAchievement : BaseAchievement {
 		if(value > target)
 			value = target;
 
-		SingletonBehaviour<CounterService>.Instance.Set(counterId, value);
+		CounterService.Instance.Set(counterId, value);
 		UpdateProgressWithSocial(value);
 		if(value >= target)
 			Complete();
@@ -61,7 +61,7 @@ public abstract class GameAchievement : BaseAchievement {
 		Debug.LogFormat("Completed achievement {0}", id);
 		if(GetProgress() < target)
 		{
-			SingletonBehaviour<CounterService>.Instance.Set(counterId, target);
+			CounterService.Instance.Set(counterId, target);
 			UpdateProgressWithSocial(target);
 		}
 
@@ -82,7 +82,7 @@ public abstract class GameAchievement : BaseAchievement {
 
 		if(progressValue > 0)
 		{
-			SingletonBehaviour<GameSocialService>.Instance.SubmitProgress(platformId, progressValue);
+			GameSocialService.Instance.SubmitProgress(platformId, progressValue);
 		}
 	}
 

@@ -28,7 +28,7 @@ public class GameController : SingletonBehaviour<GameController>
 
 	public float gameEndDelay = 2.0f;
 
-	public static GameSettings settings { get {return SingletonBehaviour<GameController>.Instance.gameSettings;} }
+	public static GameSettings settings { get {return GameController.Instance.gameSettings;} }
 
 	void LoadFSM() {
 		fsm = new FSM<GameController>(this);
@@ -89,7 +89,7 @@ public class GameController : SingletonBehaviour<GameController>
 		GameContext.current.difficultyLevel++;
 		float diffRate = (float)GameContext.current.difficultyLevel/(float)settings.maxDifficulty;
 		diffRate = Mathf.Clamp01(diffRate);
-		SingletonBehaviour<Beat>.Instance.bpm = (int)Mathf.Lerp(settings.bpmStart, settings.bpmMax, diffRate);
+		Beat.Instance.bpm = (int)Mathf.Lerp(settings.bpmStart, settings.bpmMax, diffRate);
 		AnalyticsService.IncreaseDifficulty(GameContext.current.difficultyLevel);
 	}
 
@@ -131,7 +131,7 @@ public class GameController : SingletonBehaviour<GameController>
 
 	public void ReloadGameWithNewShip(ShipData newShip)
 	{
-		SingletonBehaviour<ShipService>.Instance.SetActiveShip(newShip);
+		ShipService.Instance.SetActiveShip(newShip);
 		UIController.Instance.title.Show( ()=> { fsm.Transition("RELOAD"); });
 	}
 
@@ -143,15 +143,15 @@ public class GameController : SingletonBehaviour<GameController>
 
 	public void ResetForNewGame()
 	{
-		Beat beatComponent = SingletonBehaviour<Beat>.Instance;
+		Beat beatComponent = Beat.Instance;
 		beatComponent.bpm = settings.bpmStart;
 
-		SingletonBehaviour<TimeController>.Instance.ClearShift();
+		TimeController.Instance.ClearShift();
 		GameContext.Reset();
-		SingletonBehaviour<SpawnController>.Instance.Reset();
-		SingletonBehaviour<PowerupController>.Instance.Reset();
-		SingletonBehaviour<UIController>.Instance.Reset();
-		SingletonBehaviour<PoolManager>.Instance.ReturnAll();
+		SpawnController.Instance.Reset();
+		PowerupController.Instance.Reset();
+		UIController.Instance.Reset();
+		PoolManager.Instance.ReturnAll();
 
 		UIController.Instance.ResetForNewGame();
 		UIController.Instance.dragHint.gameObject.SetActive(true);
@@ -159,34 +159,34 @@ public class GameController : SingletonBehaviour<GameController>
 		ThemeData theme = settings.defaultTheme;
 
 		ShipData previousShip = activeShip;
-		ShipData ship = SingletonBehaviour<ShipService>.Instance.GetActiveShip();
+		ShipData ship = ShipService.Instance.GetActiveShip();
 
 		bool shipSelected = false;
-		if(SingletonBehaviour<ShipService>.Instance.HasActivePreviewShip()) // Preview ship
+		if(ShipService.Instance.HasActivePreviewShip()) // Preview ship
 		{
-			ship = SingletonBehaviour<ShipService>.Instance.GetActivePreviewShip();
+			ship = ShipService.Instance.GetActivePreviewShip();
 			shipSelected = true;
 
 		}
-		else if(SingletonBehaviour<ShipService>.Instance.HasActiveNewShip()) // New ship
+		else if(ShipService.Instance.HasActiveNewShip()) // New ship
 		{
-			if(ship == SingletonBehaviour<ShipService>.Instance.GetActiveNewShip())
+			if(ship == ShipService.Instance.GetActiveNewShip())
 			{
 				shipSelected = true;
 			}
 
-			SingletonBehaviour<ShipService>.Instance.ClearActiveNewShip();
+			ShipService.Instance.ClearActiveNewShip();
 		}
 
 		if(shipSelected == false) // Secret ship
 		{
-			foreach(var secret in SingletonBehaviour<AchievementService>.Instance.secretShips)
+			foreach(var secret in AchievementService.Instance.secretShips)
 			{
-				if(secret.isComplete && SingletonBehaviour<ShipService>.Instance.IsSecretShipRewarded(secret) == false)
+				if(secret.isComplete && ShipService.Instance.IsSecretShipRewarded(secret) == false)
 				{
-					SingletonBehaviour<ShipService>.Instance.RewardSecret(secret);
+					ShipService.Instance.RewardSecret(secret);
 					ship = secret.ship;
-					SingletonBehaviour<ShipService>.Instance.SetActiveShip(ship);
+					ShipService.Instance.SetActiveShip(ship);
 					UIController.Instance.secretUnlock.Show(ship);
 					break;
 				}
@@ -195,15 +195,15 @@ public class GameController : SingletonBehaviour<GameController>
 
 		if(ship.isRandom)
 		{
-			ship = SingletonBehaviour<ShipService>.Instance.GetRandomShip();
+			ship = ShipService.Instance.GetRandomShip();
 		}
 
 		if(previousShip != ship)
 		{
-			SingletonBehaviour<MutatorService>.Instance.ClearAll();
+			MutatorService.Instance.ClearAll();
 		}
 
-		SingletonBehaviour<PlayerController>.Instance.LoadShip(ship);
+		PlayerController.Instance.LoadShip(ship);
 
 		if(ship.theme != null)
 		{
@@ -212,7 +212,7 @@ public class GameController : SingletonBehaviour<GameController>
 
 		LoadTheme(theme, ship);
 
-		SingletonBehaviour<MutatorService>.Instance.Reload();
+		MutatorService.Instance.Reload();
 		System.GC.Collect();
 	}
 
@@ -265,12 +265,12 @@ public class GameController : SingletonBehaviour<GameController>
 			activeBackground = activeTheme.backgrounds[Random.Range(0, activeTheme.backgrounds.Length)];
 		}
 
-		SingletonBehaviour<PoolManager>.Instance.enemies.SetPrefabs(theme);
-		SingletonBehaviour<PoolManager>.Instance.bullets.SetPrefabs(theme, ship);
-		SingletonBehaviour<PoolManager>.Instance.powerups.SetPrefabs(theme);
-		SingletonBehaviour<PlayerController>.Instance.ship.SetShield((GameObject)Instantiate(theme.prefabs.playerShield));
-		SingletonBehaviour<UIController>.Instance.ApplyThemeSettings(theme);
-		SingletonBehaviour<CameraController>.Instance.EnableBloom(theme.useBloom);
+		PoolManager.Instance.enemies.SetPrefabs(theme);
+		PoolManager.Instance.bullets.SetPrefabs(theme, ship);
+		PoolManager.Instance.powerups.SetPrefabs(theme);
+		PlayerController.Instance.ship.SetShield((GameObject)Instantiate(theme.prefabs.playerShield));
+		UIController.Instance.ApplyThemeSettings(theme);
+		CameraController.Instance.EnableBloom(theme.useBloom);
 
 		RefreshBackgroundColour();
 	}
@@ -303,7 +303,7 @@ public class GameController : SingletonBehaviour<GameController>
 
 	public void CollectPowerup(PowerupEffect effect)
 	{
-		SingletonBehaviour<AudioController>.Instance.Powerup();
+		AudioController.Instance.Powerup();
 	}
 
 	public void ProcessPurchase(string productId)

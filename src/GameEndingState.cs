@@ -9,34 +9,34 @@ internal class GameEndingState : FSMState<GameController>
 
 	public override void OnEnter() 
 	{
-		SingletonBehaviour<InputService>.Instance.isEnabled = false;
+		InputService.Instance.isEnabled = false;
 
-		GameTriggers.PlayerDeath(SingletonBehaviour<GameController>.Instance.activeShip);
+		GameTriggers.PlayerDeath(GameController.Instance.activeShip);
 
 		if(GameContext.current.deathSource != null)
 		{
-			SingletonBehaviour<ScreenshotCamera>.Instance.Capture(
-				SingletonBehaviour<PlayerController>.Instance.ship.transform.position,
+			ScreenshotCamera.Instance.Capture(
+				PlayerController.Instance.ship.transform.position,
 				GameContext.current.deathSourcePosition);
 		}
 		else
 		{
-			SingletonBehaviour<ScreenshotCamera>.Instance.Capture(
-				SingletonBehaviour<PlayerController>.Instance.ship.transform.position);
+			ScreenshotCamera.Instance.Capture(
+				PlayerController.Instance.ship.transform.position);
 		}
 
 		UIController.Instance.flash.Show(context.endGameFlash, context.endGameFlashDuration);
 
-		SingletonBehaviour<TimeController>.Instance.ShiftForDuration(0.5f, 1.0f);
+		TimeController.Instance.ShiftForDuration(0.5f, 1.0f);
 
 		fsm.context.StartCoroutine(Wait(context.gameEndDelay, ()=>
 		{
-			SingletonBehaviour<TimeController>.Instance.timeScale = 1.0f;
-			SingletonBehaviour<ScreenshotCamera>.Instance.SaveLastScreenshot(GameContext.current.score, ()=>
+			TimeController.Instance.timeScale = 1.0f;
+			ScreenshotCamera.Instance.SaveLastScreenshot(GameContext.current.score, ()=>
 			{
-				SingletonBehaviour<MissionService>.Instance.EndGame();
-				AnalyticsService.EndGame(SingletonBehaviour<GameController>.Instance.activeShip.id, GameContext.current.score, GameContext.current.coinsCollected);
-				GameTriggers.GameEnd(SingletonBehaviour<GameController>.Instance.activeShip, GameContext.current.score);
+				MissionService.Instance.EndGame();
+				AnalyticsService.EndGame(GameController.Instance.activeShip.id, GameContext.current.score, GameContext.current.coinsCollected);
+				GameTriggers.GameEnd(GameController.Instance.activeShip, GameContext.current.score);
 				context.PlayerExplosionComplete();
 			});
 		}));
@@ -49,6 +49,6 @@ internal class GameEndingState : FSMState<GameController>
 
 	public override void OnExit() 
 	{
-		SingletonBehaviour<InputService>.Instance.isEnabled = true;
+		InputService.Instance.isEnabled = true;
 	}
 }

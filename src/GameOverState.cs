@@ -9,10 +9,10 @@ internal class GameOverState : FSMState<GameController>
 
 	public override void OnEnter() 
 	{
-		SingletonBehaviour<SpawnController>.Instance.StopSpawn();
+		SpawnController.Instance.StopSpawn();
 		UIController.Instance.score.Highlight();
 		UIController.Instance.gameOver.Show();
-		SingletonBehaviour<GameSocialService>.Instance.SubmitScore(GameContext.current.score);
+		GameSocialService.Instance.SubmitScore(GameContext.current.score);
 	}
 
 }

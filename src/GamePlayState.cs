@@ -9,7 +9,7 @@ internal class GamePlayState : FSMState<GameController>
 
 	public override void OnEnter() 
 	{
-		SingletonBehaviour<SpawnController>.Instance.StartSpawn();
+		SpawnController.Instance.StartSpawn();
 		
 		if(context.activeShip.isCrossover)
 		{
@@ -23,7 +23,7 @@ internal class GamePlayState : FSMState<GameController>
 		UIController.Instance.title.HideLogo();
 
 		UIController.Instance.gameOver.missionSummary.SetStartingData();
-		SingletonBehaviour<MissionService>.Instance.StartGame();
+		MissionService.Instance.StartGame();
 
 		GameTriggers.GameStart(context.activeShip);
 	}

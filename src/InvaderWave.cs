@@ -100,11 +100,11 @@ public class InvaderWave : WaveData {
         GeneratePattern(spawnPattern);
 
         for (int y = 0; y < this.rows; y++) {
-            List<EnemyPool> pools = SingletonBehaviour<PoolManager>.Instance.enemies.invaders;
+            List<EnemyPool> pools = PoolManager.Instance.enemies.invaders;
             // Brute pools are used only for a brute wave and only when at least one brute pool
             // exists.
-            if (isBrute && SingletonBehaviour<PoolManager>.Instance.enemies.brutes.Count > 0) {
-                pools = SingletonBehaviour<PoolManager>.Instance.enemies.brutes;
+            if (isBrute && PoolManager.Instance.enemies.brutes.Count > 0) {
+                pools = PoolManager.Instance.enemies.brutes;
             }
             // get the same enemy type per row
             EnemyPool pool = pools[Random.Range(0, pools.Count)];
@@ -123,9 +123,9 @@ public class InvaderWave : WaveData {
                     // A powerup takes priority, and a coin is asked for only when no powerup is
                     // required, so an enemy carries at most one item.
                     if (allowDrops) {
-                        if (SingletonBehaviour<PowerupController>.Instance.RequireDrop()) {
+                        if (PowerupController.Instance.RequireDrop()) {
                             item = Enemy.ItemType.Powerup;
-                        } else if (SingletonBehaviour<PowerupController>.Instance.RequireCoin()) {
+                        } else if (PowerupController.Instance.RequireCoin()) {
                             item = Enemy.ItemType.Coin;
                         }
                     }

@@ -77,9 +77,9 @@ public class NotificationService : SingletonBehaviour<NotificationService>
 		if (enabled)
 		{
 			CancelAndroidNotification();
-			if (!SingletonBehaviour<PrizeService>.Instance.CanClaimGift())
+			if (!PrizeService.Instance.CanClaimGift())
 			{
-				long timeUntilGift = (long)SingletonBehaviour<PrizeService>.Instance.TimeUntilGift().TotalSeconds;
+				long timeUntilGift = (long)PrizeService.Instance.TimeUntilGift().TotalSeconds;
 				var config = new AndroidNotificationConfiguration(timeUntilGift, "Astro Attack", LanguageKeys.GIFT_REMINDER_BODY, string.Empty);
 				config.largeIcon = "icon_large";
 				config.smallIcon = "icon_small";

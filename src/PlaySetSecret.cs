@@ -19,12 +19,12 @@ public class PlaySetSecret : ShipSecret {
 
     private bool hasPlayed(ShipData ship)
     {
-        return SingletonBehaviour<CounterService>.Instance.Get(string.Format(KEY_SHIP_PLAYED, id, ship.id)) == 1;
+        return CounterService.Instance.Get(string.Format(KEY_SHIP_PLAYED, id, ship.id)) == 1;
     }
 
     private void MarkAsPlayed(ShipData ship)
     {
-        SingletonBehaviour<CounterService>.Instance.Set(string.Format(KEY_SHIP_PLAYED, id, ship.id), 1);
+        CounterService.Instance.Set(string.Format(KEY_SHIP_PLAYED, id, ship.id), 1);
     }
 
     void GameTriggers_onGameStart(ShipData activeShip)
@@ -34,7 +34,7 @@ public class PlaySetSecret : ShipSecret {
         {
             if (!hasPlayed(data) && activeShip == data)
             {
-                if (!mustBeOwned || SingletonBehaviour<ShipService>.Instance.isAvailableForPlay(activeShip))
+                if (!mustBeOwned || ShipService.Instance.isAvailableForPlay(activeShip))
                 {
                     MarkAsPlayed(data);
                     didSubmitShip = true;
@@ -45,7 +45,7 @@ public class PlaySetSecret : ShipSecret {
         bool didCompleteSet = true;
         foreach (ShipData data in requiredShips)
         {
-            if(SingletonBehaviour<CounterService>.Instance.Get(string.Format(KEY_SHIP_PLAYED, id, data.id)) != 1)
+            if(CounterService.Instance.Get(string.Format(KEY_SHIP_PLAYED, id, data.id)) != 1)
             {
                 didCompleteSet = false;
                 break;

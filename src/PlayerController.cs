@@ -58,7 +58,7 @@ public class PlayerController : SingletonBehaviour<PlayerController>
 		Debug.Log("Collected " + effect.type);
 
 		effect.Apply(this);
-		SingletonBehaviour<GameController>.Instance.CollectPowerup(effect);
+		GameController.Instance.CollectPowerup(effect);
 		GameTriggers.CollectPowerup(effect.type);
 		if(onCollectPowerup != null)
 		{
@@ -105,7 +105,7 @@ public class PlayerController : SingletonBehaviour<PlayerController>
 
 	public void EnableTimeSlow(float timeScale)
 	{
-		SingletonBehaviour<TimeController>.Instance.Shift(timeScale);
+		TimeController.Instance.Shift(timeScale);
 		timeSlowed = true;
 		StartPowerupTime();
 	}
@@ -121,18 +121,18 @@ public class PlayerController : SingletonBehaviour<PlayerController>
 		shooter.DisablePowerups();
 		if(timeSlowed)
 		{
-			SingletonBehaviour<TimeController>.Instance.ClearShift();
+			TimeController.Instance.ClearShift();
 			timeSlowed = false;
 		}
 		hasShield = false;
 		ship.ShowShield(false);
 		activePowerups.Clear();
-		SingletonBehaviour<UIController>.Instance.ClearPowerups();
+		UIController.Instance.ClearPowerups();
 	}
 
 	void Update()
 	{
-		if(powerupTime > 0f && !SingletonBehaviour<GameController>.Instance.isPaused)
+		if(powerupTime > 0f && !GameController.Instance.isPaused)
 		{
 			powerupTime -= Time.unscaledDeltaTime;
 			if(powerupTime <= 0f)
@@ -152,7 +152,7 @@ public class PlayerController : SingletonBehaviour<PlayerController>
 			hasShield = false;
 			ship.ShowShield(false);
 			activePowerups.Remove(GameController.settings.powerups.effects.shield);
-			SingletonBehaviour<AudioController>.Instance.PlayerHit();
+			AudioController.Instance.PlayerHit();
 			return;
 		}
 
@@ -160,8 +160,8 @@ public class PlayerController : SingletonBehaviour<PlayerController>
 		GameContext.current.deathSource = source;
 		GameContext.current.deathSourcePosition = source.transform.position;
 
-		SingletonBehaviour<AudioController>.Instance.PlayerExplosion();
-		ShipDebris debris = (ShipDebris)Instantiate(SingletonBehaviour<ShipService>.Instance.shipDebrisPrefab, ship.transform.position, Quaternion.identity);
+		AudioController.Instance.PlayerExplosion();
+		ShipDebris debris = (ShipDebris)Instantiate(ShipService.Instance.shipDebrisPrefab, ship.transform.position, Quaternion.identity);
 		debris.gameObject.SetActive(true);
 
 		ClearPowerups();
@@ -171,6 +171,6 @@ public class PlayerController : SingletonBehaviour<PlayerController>
 		{
 			onDestroyed(method);
 		}
-		SingletonBehaviour<GameController>.Instance.PlayerHit();
+		GameController.Instance.PlayerHit();
 	}
 }

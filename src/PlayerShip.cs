@@ -22,7 +22,7 @@ public class PlayerShip : MonoBehaviour
 
 	public void Fire(float speedPerBeat, int damage, float scale, bool overrideCollision, float lifetime, float angle, float randomRange)
 	{
-		PlayerBullet bullet = SingletonBehaviour<PoolManager>.Instance.bullets.player.Get();
+		PlayerBullet bullet = PoolManager.Instance.bullets.player.Get();
 		bullet.transform.position = transform.position;
 		bullet.Fire(speedPerBeat, damage, scale, overrideCollision, lifetime, angle + Random.Range(-randomRange, randomRange));
 	}

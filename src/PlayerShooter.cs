@@ -42,9 +42,9 @@ public class PlayerShooter : MonoBehaviour {
     private void Fire() {
         if (InputService.fire) {
             if (bigShotEnabled) {
-                SingletonBehaviour<AudioController>.Instance.PlayerShootHeavy();
+                AudioController.Instance.PlayerShootHeavy();
             } else {
-                SingletonBehaviour<AudioController>.Instance.PlayerShoot();
+                AudioController.Instance.PlayerShoot();
             }
 
             float z = 90f;
@@ -56,7 +56,7 @@ public class PlayerShooter : MonoBehaviour {
             int shotCounter = 1;
 
             ship.Fire(speedPerBeat, damage, scale, overrideCollision, bulletLifetime, z, randomRange);
-            SingletonBehaviour<CameraController>.Instance.kick.Kick();
+            CameraController.Instance.kick.Kick();
             ship.kick.Kick();
             flash.Show();
 

@@ -19,13 +19,13 @@ public class PoolManager : SingletonBehaviour<PoolManager>
 
 		public void ReturnAll()
 		{
-			SingletonBehaviour<PoolManager>.Instance.powerups.rapidFire.ReturnAll();
-			SingletonBehaviour<PoolManager>.Instance.powerups.shield.ReturnAll();
-			SingletonBehaviour<PoolManager>.Instance.powerups.timeSlow.ReturnAll();
-			SingletonBehaviour<PoolManager>.Instance.powerups.coin.ReturnAll();
-			SingletonBehaviour<PoolManager>.Instance.powerups.doubleCoin.ReturnAll();
-			SingletonBehaviour<PoolManager>.Instance.powerups.splitShot.ReturnAll();
-			SingletonBehaviour<PoolManager>.Instance.powerups.bigShot.ReturnAll();
+			PoolManager.Instance.powerups.rapidFire.ReturnAll();
+			PoolManager.Instance.powerups.shield.ReturnAll();
+			PoolManager.Instance.powerups.timeSlow.ReturnAll();
+			PoolManager.Instance.powerups.coin.ReturnAll();
+			PoolManager.Instance.powerups.doubleCoin.ReturnAll();
+			PoolManager.Instance.powerups.splitShot.ReturnAll();
+			PoolManager.Instance.powerups.bigShot.ReturnAll();
 		}
 
 		private void SetPoolData(PowerupPool pool, GameObject container, GameObject icon, PowerupEffect effect)
@@ -121,7 +121,7 @@ public class PoolManager : SingletonBehaviour<PoolManager>
 
 			// figure out the biggest shield on the level and assign percentages accordingly
 			int maxShields = 0;
-			foreach(InvaderWave each in SingletonBehaviour<SpawnController>.Instance.invaderWaves)
+			foreach(InvaderWave each in SpawnController.Instance.invaderWaves)
 			{
 				if (each.maxShieldHp > maxShields) {
 					maxShields = each.maxShieldHp;
@@ -200,8 +200,8 @@ public class PoolManager : SingletonBehaviour<PoolManager>
 
 		public void ReturnAll()
 		{
-			SingletonBehaviour<PoolManager>.Instance.bullets.player.ReturnAll();
-			SingletonBehaviour<PoolManager>.Instance.bullets.enemy.ReturnAll();
+			PoolManager.Instance.bullets.player.ReturnAll();
+			PoolManager.Instance.bullets.enemy.ReturnAll();
 		}
 
 		public void SetPrefabs(ThemeData theme, ShipData ship)

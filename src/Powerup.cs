@@ -50,7 +50,7 @@ public class Powerup : MonoBehaviour
 		if(other.GetComponent<PlayerShip>() != null)
 		{
 			GetComponent<PoolBinding>().Return();
-			SingletonBehaviour<PlayerController>.Instance.Collect(this);
+			PlayerController.Instance.Collect(this);
 		}
 	}
 }

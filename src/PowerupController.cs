@@ -39,7 +39,7 @@ public class PowerupController : SingletonBehaviour<PowerupController>
 
 	bool IsAllowed(GameSettings.PowerupTableEntry entry)
 	{
-		PlayerController player = SingletonBehaviour<PlayerController>.Instance;
+		PlayerController player = PlayerController.Instance;
 		return entry.difficultyRequirement <= GameContext.current.difficultyLevel
 			&& entry.enemyInPlayRequirement <= GameContext.current.activeEnemies
 			&& !(entry.specialCase == GameSettings.PowerupTableEntry.SpecialCase.Shield && player.hasShield)
@@ -90,7 +90,7 @@ public class PowerupController : SingletonBehaviour<PowerupController>
 		}
 
 		Debug.Log("Dropped " + type);
-		Powerup powerup = SingletonBehaviour<PoolManager>.Instance.powerups.GetPool(type).Get();
+		Powerup powerup = PoolManager.Instance.powerups.GetPool(type).Get();
 		powerup.transform.position = position;
 	}
 }

@@ -17,18 +17,18 @@ public class PrizeService : SingletonBehaviour<PrizeService>
 
 	public ShipData ClaimPrize(out bool isNew)
 	{
-		SingletonBehaviour<GameController>.Instance.AddCoins(-GameController.settings.prizeCost);
+		GameController.Instance.AddCoins(-GameController.settings.prizeCost);
 
-		List<ShipData> allShips = SingletonBehaviour<ShipService>.Instance.GetAllShips();
+		List<ShipData> allShips = ShipService.Instance.GetAllShips();
 
 		int lossCount = PlayerProfile.GetPrizeLossCount();
 		
-		List<ShipData> allWinnable = allShips.Where(ship => SingletonBehaviour<ShipService>.Instance.canWin(ship)).ToList();
+		List<ShipData> allWinnable = allShips.Where(ship => ShipService.Instance.canWin(ship)).ToList();
 		List<ShipData> available = allWinnable;
 		
 		if (lossCount >= GameController.settings.prizeStreakBreaker)
 		{
-			available = available.Where(ship => !SingletonBehaviour<ShipService>.Instance.isAvailableForPlay(ship)).ToList();
+			available = available.Where(ship => !ShipService.Instance.isAvailableForPlay(ship)).ToList();
 		}
 
 		bool awardingStarterShip = false;
@@ -49,11 +49,11 @@ public class PrizeService : SingletonBehaviour<PrizeService>
 			if (!PlayerProfile.HasClaimedFeature(GameController.settings.activeFeature))
 			{
 				PlayerProfile.SetFeatureClaimed(GameController.settings.activeFeature);
-				List<ShipData> featureShips = SingletonBehaviour<ShipService>.Instance.GetUnlockableFeatureShips(GameController.settings.activeFeature);
+				List<ShipData> featureShips = ShipService.Instance.GetUnlockableFeatureShips(GameController.settings.activeFeature);
 
 				if (featureShips.Count == 0)
 				{
-					featureShips = SingletonBehaviour<ShipService>.Instance.GetUnlockableFeatureShips(null);
+					featureShips = ShipService.Instance.GetUnlockableFeatureShips(null);
 				}
 
 				if (featureShips.Count > 0)
@@ -69,7 +69,7 @@ public class PrizeService : SingletonBehaviour<PrizeService>
  		}
 
 		ShipData chosenShip = available[UnityEngine.Random.Range(0, available.Count)];
-		isNew = !SingletonBehaviour<ShipService>.Instance.isAvailableForPlay(chosenShip);
+		isNew = !ShipService.Instance.isAvailableForPlay(chosenShip);
 
 		PlayerProfile.SetHasClaimedPrize();
 
@@ -77,7 +77,7 @@ public class PrizeService : SingletonBehaviour<PrizeService>
 
 		if (isNew)
 		{
-			SingletonBehaviour<ShipService>.Instance.Unlock(chosenShip, false);
+			ShipService.Instance.Unlock(chosenShip, false);
 			PlayerProfile.SetPrizeLossCount(0);
 		}
 		else
@@ -90,7 +90,7 @@ public class PrizeService : SingletonBehaviour<PrizeService>
 
 	public bool HasWonEverything()
 	{
-		return SingletonBehaviour<ShipService>.Instance.AllShipsWon();
+		return ShipService.Instance.AllShipsWon();
 	}
 
 	public int ClaimGift()
@@ -124,7 +124,7 @@ public class PrizeService : SingletonBehaviour<PrizeService>
 			reward = PlayerProfile.ApplyCoinDoubler(reward);
 		}
 
-		SingletonBehaviour<GameController>.Instance.AddCoins(reward);
+		GameController.Instance.AddCoins(reward);
 
 		return reward;
 	}
@@ -139,14 +139,14 @@ public class PrizeService : SingletonBehaviour<PrizeService>
 		}
 
 		PlayerProfile.SetVideoAdWatchTime(DateTime.Now);
-		SingletonBehaviour<GameController>.Instance.AddCoins(reward);
+		GameController.Instance.AddCoins(reward);
 
 		return reward;
 	}
 
 	public bool CanClaimVideoReward()
 	{
-		if (!SingletonBehaviour<AdService>.Instance.CanShowVideoAd()) return false;
+		if (!AdService.Instance.CanShowVideoAd()) return false;
 
 		var watchTime = PlayerProfile.GetVideoAdWatchTime();
 

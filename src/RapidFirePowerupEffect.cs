@@ -17,8 +17,8 @@ public class RapidFirePowerupEffect : PowerupEffect
 
     public override void Apply(PlayerController player)
     {
-        SingletonBehaviour<AudioController>.Instance.Powerup();
-        SingletonBehaviour<UIController>.Instance.ShowPowerup(this);
+        AudioController.Instance.Powerup();
+        UIController.Instance.ShowPowerup(this);
         player.EnableRapidFire();
     }
 }

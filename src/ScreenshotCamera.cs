@@ -37,7 +37,7 @@ public class ScreenshotCamera : SingletonBehaviour<ScreenshotCamera>
         screenshotCamera.clearFlags = CameraClearFlags.Depth;
         screenshotCamera.nearClipPlane = overlayCullDistance;
         screenshotCamera.farClipPlane = screenshotCullDistance;
-        bloom.enabled = SingletonBehaviour<GameController>.Instance.activeTheme.useBloom;
+        bloom.enabled = GameController.Instance.activeTheme.useBloom;
         yield return null;
         yield return null;
         screenshotCamera.gameObject.SetActive(false);
@@ -51,7 +51,7 @@ public class ScreenshotCamera : SingletonBehaviour<ScreenshotCamera>
         screenshotCamera.nearClipPlane = minCullDistance;
         screenshotCamera.farClipPlane = overlayCullDistance;
         bloom.enabled = false;
-        interlacing.gameObject.SetActive(SingletonBehaviour<GameController>.Instance.activeTheme.useInterlacing);
+        interlacing.gameObject.SetActive(GameController.Instance.activeTheme.useInterlacing);
 
         yield return null;
         yield return null;
@@ -61,7 +61,7 @@ public class ScreenshotCamera : SingletonBehaviour<ScreenshotCamera>
 
         try
         {
-            SingletonBehaviour<ScreenshotCamera>.Instance.SaveScreenshot();
+            ScreenshotCamera.Instance.SaveScreenshot();
         }
         catch (Exception ex)
         {

@@ -6,7 +6,7 @@ public abstract class SecretAchievement : BaseAchievement {
 
     protected sealed override void OnComplete ()
 	{
-		SingletonBehaviour<UIController>.Instance.secretUnlockEffect.FireComplete();
+		UIController.Instance.secretUnlockEffect.FireComplete();
 		AnalyticsService.CompleteSecret(id);
         OnSecretComplete();
 	}
@@ -15,7 +15,7 @@ public abstract class SecretAchievement : BaseAchievement {
     {
         if (notifyProgress)
         {
-            SingletonBehaviour<UIController>.Instance.secretUnlockEffect.FireProgress();
+            UIController.Instance.secretUnlockEffect.FireProgress();
         }
         AnalyticsService.ProgressSecret(id);
         OnSecretProgress();

@@ -22,7 +22,7 @@ public class SharingService : SingletonBehaviour<SharingService> {
 	public void ShareShip(ShipData ship) {
 		var image = ShipService.GetShareImage(ship);
 		var message = string.Format(LanguageKeys.SHIP_SHARE_MESSAGE + " " + LanguageKeys.GAME_URL, ship.displayName);
-		SingletonBehaviour<UIController>.Instance.dialog.Show();
+		UIController.Instance.dialog.Show();
 		this.provider.Share(message, image, this.onShareComplete);
 	}
 
@@ -58,7 +58,7 @@ public class SharingService : SingletonBehaviour<SharingService> {
 
 	private void onShareComplete(bool didShare) {
 		AnalyticsService.CompleteShare(didShare);
-		SingletonBehaviour<UIController>.Instance.dialog.Hide();
+		UIController.Instance.dialog.Hide();
 	}
 
 	public void ShareGameOver(ShipData ship, int score) {
@@ -66,7 +66,7 @@ public class SharingService : SingletonBehaviour<SharingService> {
 		var image = ScreenshotCamera.ScreenshotLocation;
 		var message = string.Format(LanguageKeys.GAME_OVER_MESSAGE, score);
 		message += " " + LanguageKeys.GAME_URL;
-		SingletonBehaviour<UIController>.Instance.dialog.Show();
+		UIController.Instance.dialog.Show();
 		this.provider.Share(message, image, this.onShareComplete);
 	}
 	

@@ -13,8 +13,8 @@ public class ShieldPowerupEffect : PowerupEffect {
     }
 
     public override void Apply(PlayerController player) {
-        SingletonBehaviour<AudioController>.Instance.Powerup();
-        SingletonBehaviour<UIController>.Instance.ShowPowerup(this);
+        AudioController.Instance.Powerup();
+        UIController.Instance.ShowPowerup(this);
         player.EnableShield();
     }
 }

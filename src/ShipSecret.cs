@@ -5,9 +5,9 @@ public abstract class ShipSecret : SecretAchievement {
 
 	protected override void OnSecretComplete ()
 	{
-		if(SingletonBehaviour<GameController>.Instance.IsInTitleState())
+		if(GameController.Instance.IsInTitleState())
 		{
-			SingletonBehaviour<GameController>.Instance.ReloadGameWithNewShip(SingletonBehaviour<GameController>.Instance.activeShip);
+			GameController.Instance.ReloadGameWithNewShip(GameController.Instance.activeShip);
 		}
 	}
 }

@@ -291,7 +291,7 @@ public class ShipService : SingletonBehaviour<ShipService> {
 					delegate(bool yes) {
 						if (yes) {
 							AnalyticsService.ConfirmPurchase(ship.id);
-							SingletonBehaviour<UIController>.Instance.dialog.Show();
+							UIController.Instance.dialog.Show();
 							BillingService.Instance.Purchase(productData, false, delegate(
 								bool success, string error, Prime31.IAPProduct product,
 								string receipt) {
@@ -312,11 +312,11 @@ public class ShipService : SingletonBehaviour<ShipService> {
 								}
 								if (callback != null) {
 									this.StartCoroutine(this.delayCallback(this.purchaseCallbackDelay, () => {
-										SingletonBehaviour<UIController>.Instance.dialog.Hide();
+										UIController.Instance.dialog.Hide();
 										callback(success);
 									}));
 								} else {
-									SingletonBehaviour<UIController>.Instance.dialog.Hide();
+									UIController.Instance.dialog.Hide();
 								}
 							});
 						} else {

@@ -23,7 +23,7 @@ public class SpawnController : SingletonBehaviour<SpawnController>
 	{
 		get
 		{
-			Camera camera = SingletonBehaviour<CameraController>.Instance.gameCamera;
+			Camera camera = CameraController.Instance.gameCamera;
 			Vector3 min = camera.ViewportToWorldPoint(Vector3.zero);
 			Vector3 max = camera.ViewportToWorldPoint(Vector3.one);
 			return new Rect(min.x, min.y, max.x - min.x, max.y - min.y);
@@ -100,7 +100,7 @@ public class SpawnController : SingletonBehaviour<SpawnController>
 
 		if(waveCount % GameController.settings.wavesPerDifficulty == 0)
 		{
-			SingletonBehaviour<GameController>.Instance.IncreaseDifficulty();
+			GameController.Instance.IncreaseDifficulty();
 		}
 	}
 }

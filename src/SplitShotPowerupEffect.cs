@@ -18,8 +18,8 @@ public class SplitShotPowerupEffect : PowerupEffect
 
     public override void Apply(PlayerController player)
     {
-        SingletonBehaviour<AudioController>.Instance.Powerup();
-        SingletonBehaviour<UIController>.Instance.ShowPowerup(this);
+        AudioController.Instance.Powerup();
+        UIController.Instance.ShowPowerup(this);
         player.EnableSplitShot();
     }
 }

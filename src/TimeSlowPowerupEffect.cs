@@ -20,8 +20,8 @@ public class TimeSlowPowerupEffect : PowerupEffect
 
     public override void Apply(PlayerController player)
     {
-        SingletonBehaviour<AudioController>.Instance.Powerup();
-        SingletonBehaviour<UIController>.Instance.ShowPowerup(this);
+        AudioController.Instance.Powerup();
+        UIController.Instance.ShowPowerup(this);
         player.EnableTimeSlow(timeScale);
     }
 }

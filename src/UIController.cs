@@ -35,7 +35,7 @@ public class UIController : SingletonBehaviour<UIController>
 
     public void Reset()
     {
-        SingletonBehaviour<UIFloatyTextController>.Instance.Reset();
+        UIFloatyTextController.Instance.Reset();
     }
 
     // Use this for initialization
@@ -75,7 +75,7 @@ public class UIController : SingletonBehaviour<UIController>
 
     IEnumerator doOpenUrl(string url)
     {
-        SingletonBehaviour<UIController>.Instance.dialog.Show(3f, null); //basically to cover up the transition
+        UIController.Instance.dialog.Show(3f, null); //basically to cover up the transition
         yield return new WaitForSeconds(1f);
         Application.OpenURL(url);
     }

@@ -10,9 +10,9 @@ public class UICrossOverAction : UISliderAction
 
 	public void OnClick_Get()
 	{
-		SingletonBehaviour<ShipService>.Instance.SetCrossoverClicked(shipId);
+		ShipService.Instance.SetCrossoverClicked(shipId);
 		AnalyticsService.CrossoverClick(shipId);
-		SingletonBehaviour<UIController>.Instance.OpenUrl(url);
+		UIController.Instance.OpenUrl(url);
 	}
 
 	// Use this for initialization

@@ -27,7 +27,7 @@ public class UIFloatyTextController : SingletonBehaviour<UIFloatyTextController>
             return;
         }
 
-        Camera camera = SingletonBehaviour<CameraController>.Instance.activeCamera;
+        Camera camera = CameraController.Instance.activeCamera;
         Vector3 uiPoint = uiCamera.ViewportToWorldPoint(camera.WorldToViewportPoint(target.position));
         
         UIFloatyText floaty = pool.Get();

@@ -371,7 +371,7 @@ public class UIGameOver : MonoBehaviour
 		bool hasWonEverything = PrizeService.Instance.HasWonEverything();
 
 		bool canClaimFreeGift = !PlayerProfile.HasClaimedGift();
-		bool hasCompletedMission = SingletonBehaviour<MissionService>.Instance.hasPendingReward();
+		bool hasCompletedMission = MissionService.Instance.hasPendingReward();
 
 		// Set prizes
 

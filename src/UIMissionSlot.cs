@@ -149,7 +149,7 @@ public class UIMissionSlot : MonoBehaviour
 		contentPanel.gameObject.SetActive(!slot.mission.isRewarded);
 		cooldownPanel.gameObject.SetActive(slot.mission.isRewarded);
 
-		rushButton.isEnabled = SingletonBehaviour<AdService>.Instance.CanShowVideoAd();
+		rushButton.isEnabled = AdService.Instance.CanShowVideoAd();
 	}
 
 	void SetProgress(int progress, int goal, float bar)
@@ -246,7 +246,7 @@ public class UIMissionSlot : MonoBehaviour
 
 		// - get a new mission
 		Debug.Log("Perform mission maintenance");
-		SingletonBehaviour<MissionService>.Instance.MaintainMissions();
+		MissionService.Instance.MaintainMissions();
 
 		// - refresh the data
 		Debug.Log("Refresh the data");
@@ -258,17 +258,17 @@ public class UIMissionSlot : MonoBehaviour
 		Debug.Log("Getting a new mission with an ad");
 
 		// - if we have an ad show the ad, else give a new mission
-		if (SingletonBehaviour<AdService>.Instance.CanShowVideoAd())
+		if (AdService.Instance.CanShowVideoAd())
 		{
 			Debug.Log("Starting ad");
 
-			SingletonBehaviour<AdService>.Instance.ShowVideo("mission", delegate(bool watched)
+			AdService.Instance.ShowVideo("mission", delegate(bool watched)
 			{
 				if (watched)
 				{
 					Debug.Log("Mission watched - geting a new mission");
 					unlocksplosion.Explode();
-					SingletonBehaviour<AudioController>.Instance.Unlock();
+					AudioController.Instance.Unlock();
 					GetNewMission();
 				}
 				else

@@ -47,7 +47,7 @@ public class UIMissionSummary : MonoBehaviour
 
 	public void SetStartingData()
 	{
-		SingletonBehaviour<MissionService>.Instance.MaintainMissions();
+		MissionService.Instance.MaintainMissions();
 
 		foreach (var slot in slots)
 		{
@@ -72,7 +72,7 @@ public class UIMissionSummary : MonoBehaviour
 	{
 		if (!isPaused)
 		{
-			SingletonBehaviour<MissionService>.Instance.MaintainMissions();
+			MissionService.Instance.MaintainMissions();
 
 			foreach (var missionSlot in UIController.Instance.gameOver.missionSummary.GetComponentsInChildren<UIMissionSlot>(true))
 			{

@@ -14,7 +14,7 @@ public class UIMissions : MonoBehaviour
 			slots = new List<UIMissionSlot>(transform.GetComponentsInChildren<UIMissionSlot>(true));
 		}
 
-		SingletonBehaviour<MissionService>.Instance.MaintainMissions();
+		MissionService.Instance.MaintainMissions();
 
 		foreach (var slot in slots)
 		{

@@ -10,6 +10,6 @@ public class UIPauseButton : MonoBehaviour
 	
 	public void OnClick_Pause()
     {
-        SingletonBehaviour<UIController>.Instance.pause.Activate(true);
+        UIController.Instance.pause.Activate(true);
     }
 }

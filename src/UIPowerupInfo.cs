@@ -22,7 +22,7 @@ public class UIPowerupInfo : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-        slider.value = SingletonBehaviour<PlayerController>.Instance.powerupNormal;
+        slider.value = PlayerController.Instance.powerupNormal;
 	}
 
     public void ClearPowerups()

@@ -29,7 +29,7 @@ public class UIPreviewSliderAction : UISliderAction, IAttractable
         shareButton.gameObject.SetActive(true);
         previewActionLabel.text = LanguageKeys.PREVIEW_OWNED;
         unlocksplosion.Explode(unlocksplosion.transform.position);
-        SingletonBehaviour<AudioController>.Instance.Unlock();
+        AudioController.Instance.Unlock();
     }
 
     public void SetShip(ShipData shipData, bool offerBuy)
@@ -57,9 +57,9 @@ public class UIPreviewSliderAction : UISliderAction, IAttractable
             previewActionLabel.text = LanguageKeys.PREVIEW_BUY;
             previewButton.gameObject.SetActive(false);
 
-            if (SingletonBehaviour<BillingService>.Instance.hasData)
+            if (BillingService.Instance.hasData)
             {
-                Prime31.IAPProduct product = SingletonBehaviour<BillingService>.Instance.GetProduct(shipData.productId);
+                Prime31.IAPProduct product = BillingService.Instance.GetProduct(shipData.productId);
 
                 if (product == null)
                 {

@@ -22,13 +22,13 @@ public class UISecretUnlockEffect : MonoBehaviour
     public void FireComplete()
     {
         flash.Show(completeColour, flashTime);
-        SingletonBehaviour<AudioController>.Instance.SecretComplete();
+        AudioController.Instance.SecretComplete();
     }
 
     [ContextMenu("Fire Progress")]
     public void FireProgress()
     {
         flash.Show(progressColour, flashTime);
-        SingletonBehaviour<AudioController>.Instance.SecretProgress();
+        AudioController.Instance.SecretProgress();
     }
 }

@@ -25,7 +25,7 @@ public class UIShop : MonoBehaviour {
 
     public void OnClick_CrossOverDownload() {   
         AnalyticsService.CrossoverClick (shopList.current.data.id);
-        SingletonBehaviour<ShipService>.Instance.SetCrossoverClicked (shopList.current.data.id);
+        ShipService.Instance.SetCrossoverClicked (shopList.current.data.id);
 
         UIController.Instance.OpenUrl (shopList.current.data.crossOverUrl);
     }

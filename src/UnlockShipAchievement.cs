@@ -60,12 +60,12 @@ public class UnlockShipAchievement : GameAchievement {
 
 			if (requiredShips != null && requiredShips.Length > 0) {
 				foreach (ShipData ship in requiredShips) {
-					if(SingletonBehaviour<ShipService>.Instance.isUnlocked(ship)) {
+					if(ShipService.Instance.isUnlocked(ship)) {
 						desiredProgress++;
 					}
 				}
 			} else {
-				desiredProgress = SingletonBehaviour<ShipService>.Instance.GetUnlockShipCount(secretOnly);
+				desiredProgress = ShipService.Instance.GetUnlockShipCount(secretOnly);
 			}
 
 			Debug.Log("Achievement " + id + " is currently at " + localProgress + " and should be " + desiredProgress);
