@@ -12,9 +12,9 @@ public class GooglePlaySocialProvider : IGameSocialProvider
 	public void RefreshAchievements(System.Action<Dictionary<string, double>> callback)
 	{
 		Debug.Log("Refreshing achievements");
-		List<GPGAchievementMetadata> GPgameAchievements = PlayGameServices.getAllAchievementMetadata();
+		List<GPGAchievementMetadata> achievements = PlayGameServices.getAllAchievementMetadata();
 		Dictionary<string, double> achievementData = new Dictionary<string, double>();
-		foreach (GPGAchievementMetadata achievement in GPgameAchievements)
+		foreach (GPGAchievementMetadata achievement in achievements)
 		{
 			double percentage = (achievement.completedSteps / (double)achievement.numberOfSteps) * 100.0d;
 			achievementData[achievement.achievementId] = percentage;

@@ -72,9 +72,9 @@ public class NotificationService : SingletonBehaviour<NotificationService>
 
 	private void SetLocalNotifications ()
 	{
-		bool enabled = OptionsService.GetNotificationsEnabled();
+		bool notificationsEnabled = OptionsService.GetNotificationsEnabled();
 
-		if (enabled)
+		if (notificationsEnabled)
 		{
 			CancelAndroidNotification();
 			if (!PrizeService.Instance.CanClaimGift())

@@ -39,7 +39,7 @@ public class ObjectivePlayTime : Objective
 
 	}
 	
-	void HandleonDestroyed (PlayerDeathMethod obj)
+	void HandleonDestroyed (PlayerDeathMethod method)
 	{
 		playerDead = true;
 	}

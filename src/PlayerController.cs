@@ -92,7 +92,7 @@ public class PlayerController : SingletonBehaviour<PlayerController>
 
 	public void EnableSplitShot()
 	{
-		shooter.EnabledSplitShot();
+		shooter.EnableSplitShot();
 		StartPowerupTime();
 	}
 

@@ -61,8 +61,8 @@ public class PlayerShooter : MonoBehaviour {
             flash.Show();
 
             if (splitShotEnabled) {
-                float zPos = 90 + splitShotArc;
-                float zNeg = 90 - splitShotArc;
+                float zPos = z + splitShotArc;
+                float zNeg = z - splitShotArc;
                 ship.Fire(speedPerBeat, damage, scale, overrideCollision, bulletLifetime, zPos, randomRange);
                 ship.Fire(speedPerBeat, damage, scale, overrideCollision, bulletLifetime, zNeg, randomRange);
                 shotCounter += 2;
@@ -92,7 +92,7 @@ public class PlayerShooter : MonoBehaviour {
         rapidFireEnabled = true;
     }
 
-    public void EnabledSplitShot() {
+    public void EnableSplitShot() {
         splitShotEnabled = true;
     }
 

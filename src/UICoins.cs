@@ -6,15 +6,15 @@ public class UICoins : MonoBehaviour
 
 	void Awake()
 	{
-		GameController.onCoinsChange += PlayerProfile_onCoinsChange;
+		GameController.onCoinsChange += GameController_onCoinsChange;
 	}
 
 	void OnDestroy()
 	{
-		GameController.onCoinsChange -= PlayerProfile_onCoinsChange;
+		GameController.onCoinsChange -= GameController_onCoinsChange;
 	}
 
-	void PlayerProfile_onCoinsChange (int value)
+	void GameController_onCoinsChange (int value)
 	{
 		Refresh(value);
 	}

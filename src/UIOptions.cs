@@ -117,7 +117,7 @@ public class UIOptions : MonoBehaviour {
     void OptionService_onBackgroundBrightnessChanged (BackgroundBrightness value) {
         RefreshButtons();
     }
-    void OptionsService_onControlSenstivityChanged (ControlSensitivity obj) {
+    void OptionsService_onControlSenstivityChanged (ControlSensitivity sensitivity) {
         RefreshButtons();
     }
 

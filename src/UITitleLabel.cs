@@ -52,7 +52,7 @@ public class UITitleLabel : MonoBehaviour {
         LanguageController.onLanguageChange -= LanguageController_onLanguageChange;
     }
 
-    void LanguageController_onLanguageChange(Language obj)
+    void LanguageController_onLanguageChange(Language language)
     {
         RefreshFont();
     }
