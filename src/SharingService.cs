@@ -11,8 +11,8 @@ public class SharingService : SingletonBehaviour<SharingService> {
 		this.provider.Init();
 	}
 
-	private void OnApplicationFocus(bool didLoseFocus) {
-		this.OnApplicationPause(didLoseFocus);
+	private void OnApplicationFocus(bool hasFocus) {
+		this.OnApplicationPause(!hasFocus);
 	}
 
 	public void OnApplicationPause(bool isPaused) {
@@ -62,7 +62,6 @@ public class SharingService : SingletonBehaviour<SharingService> {
 	}
 
 	public void ShareGameOver(ShipData ship, int score) {
-		var theme = ship.theme == null ? GameController.settings.defaultTheme : ship.theme;
 		var image = ScreenshotCamera.ScreenshotLocation;
 		var message = string.Format(LanguageKeys.GAME_OVER_MESSAGE, score);
 		message += " " + LanguageKeys.GAME_URL;

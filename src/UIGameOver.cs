@@ -490,9 +490,9 @@ public class UIGameOver : MonoBehaviour
 		}
 	}
 
-	void OnApplicationFocus(bool didLoseFocus)
+	void OnApplicationFocus(bool hasFocus)
 	{
-		OnApplicationPause(didLoseFocus);
+		OnApplicationPause(!hasFocus);
 	}
 
 
