@@ -54,8 +54,7 @@ public abstract class ObjectPool<TEntity> : MonoBehaviour, IObjectPool where TEn
 
     private TEntity CreateEntity()
     {
-        var go = (TEntity)Instantiate(prefab);
-        var entity = go as TEntity;
+        var entity = (TEntity)Instantiate(prefab);
         entity.transform.SetParent(transform);
         var binding = entity.gameObject.AddComponent<PoolBinding>();
         binding.pool = this;

@@ -59,8 +59,7 @@ public class ShipService : SingletonBehaviour<ShipService> {
 	}
 
 	public static string GetShareImage(ShipData ship) {
-		var image = Application.streamingAssetsPath + "/ShipShareImages/" + ship.id + ".png";
-		return image;
+		return Application.streamingAssetsPath + "/ShipShareImages/" + ship.id + ".png";
 	}
 
 	private void IncrementPreviewSessionCounter() {

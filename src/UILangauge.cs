@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class UILangauge : MonoBehaviour
 {
-	public UILangauge()
-	{
-	}
-
 	// Use this for initialization
 	void Start ()
 	{

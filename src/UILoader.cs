@@ -33,8 +33,11 @@ public class UILoader : MonoBehaviour
 
     IEnumerator Load()
     {
-        float pauseDelay = 0f;
-        pauseDelay = androidPause;
+#if UNITY_IOS
+        float pauseDelay = iosPause;
+#else
+        float pauseDelay = androidPause;
+#endif
         yield return new WaitForSeconds(pauseDelay);
 
         yield return SceneManager.LoadSceneAsync(1, LoadSceneMode.Additive);

@@ -78,7 +78,7 @@ public class UIShopList : MonoBehaviour {
 			// A snap moves the scroll view by the difference between the slot's position and the
 			// current one, skipping the centering animation.
 			Vector3 to = IndexToPosition(items.IndexOf(item));
-			scrollView.MoveRelative( (to) - transform.localPosition);
+			scrollView.MoveRelative(to - transform.localPosition);
 		}
 		else
 		{

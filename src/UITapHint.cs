@@ -31,10 +31,9 @@ public class UITapHint : MonoBehaviour {
 	
 	void Refresh()
 	{
-		bool should = false;
-		should = collectPrize && !PlayerProfile.HasClaimedPrize;
-		// && binds tighter than ||, so this reads should || (collectGift && gift unclaimed).
-		should = should || collectGift && !PlayerProfile.HasClaimedGift();
-		hint.SetActive(should);
+		bool showHint = collectPrize && !PlayerProfile.HasClaimedPrize;
+		// && binds tighter than ||, so this reads showHint || (collectGift && gift unclaimed).
+		showHint = showHint || collectGift && !PlayerProfile.HasClaimedGift();
+		hint.SetActive(showHint);
 	}
 }
