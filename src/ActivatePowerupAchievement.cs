@@ -19,7 +19,7 @@ public class ActivatePowerupAchievement : GameAchievement {
 		PlayerController.onActivatePowerup -= PlayerController_onActivatePowerup;
 	}
 
-	void PlayerController_onActivatePowerup (System.Collections.Generic.List<PowerupEffect> powerups)
+	void PlayerController_onActivatePowerup (List<PowerupEffect> powerups)
 	{
 		if(powerups.Count >= numActive)
 			Complete();

@@ -101,7 +101,7 @@ public static class AnalyticsService
     
     public static void PrizeOpen(int numCoins)
     {
-        GameAnalytics.NewDesignEvent("Prize:Open", (float)numCoins);
+        GameAnalytics.NewDesignEvent("Prize:Open", numCoins);
     }
     
     public static void PrizeBack()

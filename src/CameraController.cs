@@ -34,11 +34,11 @@ public class CameraController : SingletonBehaviour<CameraController> {
 	}
 	
 	protected override void SingletonAwake() {
-		this.kick = base.GetComponent<KickEffect>();
+		this.kick = GetComponent<KickEffect>();
 	}
 
 	public void Shake(int forceMultiplier = 1, float? duration = null, bool highPriority = false) {
-		if (!base.enabled || !base.gameObject.activeSelf) return;
+		if (!enabled || !gameObject.activeSelf) return;
 		if (activeShake != null && this.activeShake.state == GoTweenState.Running) {
 			if (this.highPriorityShake) {
 				return;

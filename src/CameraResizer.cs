@@ -9,7 +9,7 @@ public class CameraResizer : MonoBehaviour {
 	public float minSize;
 
 	private void Awake() {
-		this.gameCamera = base.GetComponent<Camera>();
+		this.gameCamera = GetComponent<Camera>();
 		ScaleCamera();
 	}
 

@@ -31,7 +31,7 @@ public class CoinPowerupEffect : PowerupEffect {
     /// </summary>
     IEnumerator CollectCoins(int count) {
         int i = 0;
-        while (i < value) {
+        while (i < count) {
             if (!GameController.Instance.isPlaying) {
                 yield break;
             }

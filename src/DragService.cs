@@ -2,20 +2,20 @@ using UnityEngine;
 
 public class DragService : SingletonBehaviour<DragService>
 {
-    public UnityEngine.Vector2 dragDelta
+    public Vector2 dragDelta
     {
         get;
         private set;
     }
 
-    public UnityEngine.Vector3 dragOffset
+    public Vector3 dragOffset
     {
         get;
         private set;
     }
 
-    public UnityEngine.Camera gameCamera;
-    public UnityEngine.Camera uiCamera;
+    public Camera gameCamera;
+    public Camera uiCamera;
     public UIDragInput dragInput;
 
     public bool isDragging
@@ -50,13 +50,13 @@ public class DragService : SingletonBehaviour<DragService>
         Vector3? dragPos = null;
 
         // tap or left click
-        if (UnityEngine.Input.touchCount > 0)
+        if (Input.touchCount > 0)
         {
-            dragPos = UnityEngine.Input.touches[0].position;
+            dragPos = Input.touches[0].position;
         }
-        else if (UnityEngine.Input.GetMouseButton(0))
+        else if (Input.GetMouseButton(0))
         {
-            dragPos = UnityEngine.Input.mousePosition;
+            dragPos = Input.mousePosition;
         }
 
         if (dragPos.HasValue)
@@ -102,8 +102,8 @@ public class DragService : SingletonBehaviour<DragService>
                 else
                 {
                     startDragPos = dragPos;
-                    dragDelta = UnityEngine.Vector2.zero;
-                    dragOffset = UnityEngine.Vector2.zero;
+                    dragDelta = Vector2.zero;
+                    dragOffset = Vector2.zero;
                 }
 
                 lastDragPos = dragPos;

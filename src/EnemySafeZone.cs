@@ -18,11 +18,11 @@ public class EnemySafeZone : MonoBehaviour
         // Colliders without a rigidbody, or whose body has no Enemy, are ignored.
         if (collider.attachedRigidbody != null)
         {
-            var rb = collider.attachedRigidbody.GetComponent<Enemy>();
+            var enemy = collider.attachedRigidbody.GetComponent<Enemy>();
 
-            if (rb != null)
+            if (enemy != null)
             {
-                rb.SetActiveInPlay();
+                enemy.SetActiveInPlay();
             }
         }
     }
@@ -31,11 +31,11 @@ public class EnemySafeZone : MonoBehaviour
     {
         if (collider.attachedRigidbody != null)
         {
-            var rb = collider.attachedRigidbody.GetComponent<Enemy>();
+            var enemy = collider.attachedRigidbody.GetComponent<Enemy>();
 
-            if (rb != null)
+            if (enemy != null)
             {
-                rb.SetOffScreen();
+                enemy.SetOffScreen();
             }
         }
     }
