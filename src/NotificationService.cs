@@ -22,7 +22,7 @@ public class NotificationService : SingletonBehaviour<NotificationService>
 
 	private void pushwoosh_OnRegisteredForPushNotificiations (string token)
 	{
-		UnityEngine.Debug.Log("Registered for push notifications: " + token);
+		Debug.Log("Registered for push notifications: " + token);
 	}
 
 	private void pushwoosh_onFailedToRegisteredForPushNotifications (string error)
@@ -57,7 +57,7 @@ public class NotificationService : SingletonBehaviour<NotificationService>
 
 	private void ClearLocalNotifications ()
 	{
-		UnityEngine.Debug.Log("Clearing existing notifications");
+		Debug.Log("Clearing existing notifications");
 		CancelAndroidNotification();
 	}
 
