@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using GameAnalyticsSDK;
 
@@ -170,7 +171,7 @@ public static class AnalyticsService
 
         // convert amount to cents
         float amountFloat;
-        if (float.TryParse(amount, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out amountFloat))
+        if (float.TryParse(amount, NumberStyles.Float, CultureInfo.InvariantCulture, out amountFloat))
         {
             int amountInCents = Mathf.RoundToInt(amountFloat * 100);
             GameAnalytics.NewBusinessEvent(currency, amountInCents, "ship", shipId, "shop");
